@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class VersionDB : MonoBehaviour {
+	
+	public UnityEngine.UI.Text version;
+	public VersionDB(){}
+
+	void Start () {
+		// Records the version label text every time this object starts.
+		SQLiteQueriesClass.insertaVersion (version.text);
+	}
+
+	void Update () {
+	}
+} 
