@@ -68,9 +68,9 @@ public class LoadingGameControll : MonoBehaviour {
     public void loadTutorials()
 	{
 
-        // In Play mode, levels below 10 and levels 11, 21, 31 and 41 use "tc" assets. For example,
+        // In Conquer mode, levels below 10 and levels 11, 21, 31 and 41 use "tc" assets. For example,
         // level 3 loads tc3a and tc3b. The return then skips the "td" list.
-        if (GameControll.instance.typeGameplay == GameControll.GamePlayType.Play)
+        if (GameControll.instance.typeGameplay == GameControll.gamplayType.Conquer)
         {
 
             if (GameControll.instance.level < 10 || GameControll.instance.level == 11 || GameControll.instance.level == 21 || GameControll.instance.level == 31 || GameControll.instance.level == 41)
@@ -97,7 +97,7 @@ public class LoadingGameControll : MonoBehaviour {
             }
         }
 
-        // Any mode falls through to here, including Play levels outside the list above. Levels 1,
+        // Any mode falls through to here, including Conquer levels outside the list above. Levels 1,
         // 5, 10, 35 and 45 use "td" assets.
         if (GameControll.instance.level == 1
             || GameControll.instance.level == 5

@@ -138,9 +138,9 @@ public class NPC : MonoBehaviour {
 	//load gameplay stuff from DB
 	void loadDataBase(){
 		if(GameControll.instance.typeGameplay == GameControll.gamplayType.Conquer){
-		    speed = GameControll.instance.dataBase.getDataForLevelConquer("npcBaseSpeed");
+		    speed = (float)GameControll.instance.dataBase.getDataForLevelConquer("npcBaseSpeed");
 		 }else{
-		   speed = GameControll.instance.dataBase.getDataForLevelDefend("npcBaseSpeed");
+		   speed = (float)GameControll.instance.dataBase.getDataForLevelDefend("npcBaseSpeed");
 		 }
 	}
 

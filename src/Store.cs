@@ -29,13 +29,13 @@ public class Store : MonoBehaviour {
 
 	//metodo utilizado para actualizar contadores al ver tienda
 	public void restartCounters() {
-		// Each call appends to the text the label already holds.
-		Freeze.text = Freeze.text + " " +SQLiteQueriesClass.getPower ("Freeze");
-		DestroyBlock.text = DestroyBlock.text + " " +SQLiteQueriesClass.getPower ("Destroy");
-		Swap.text = Swap.text + " "+SQLiteQueriesClass.getPower ("Swap");
-		Reverse.text = Reverse.text + " "+SQLiteQueriesClass.getPower ("Reverse");
-        SlowM.text = SlowM.text + " " + SQLiteQueriesClass.getPower("Slow");
-		Comodin.text = Comodin.text + " "+SQLiteQueriesClass.getPower ("Comodin");
+		// Each call keeps only the label's own first word and puts the current count after it.
+		Freeze.text = Freeze.text.Split(' ')[0] + " " +SQLiteQueriesClass.getPower ("Freeze");
+		DestroyBlock.text = DestroyBlock.text.Split(' ')[0] + " " +SQLiteQueriesClass.getPower ("Destroy");
+		Swap.text = Swap.text.Split(' ')[0] + " "+SQLiteQueriesClass.getPower ("Swap");
+		Reverse.text = Reverse.text.Split(' ')[0] + " "+SQLiteQueriesClass.getPower ("Reverse");
+        SlowM.text = SlowM.text.Split(' ')[0] + " " + SQLiteQueriesClass.getPower("Slow");
+		Comodin.text = Comodin.text.Split(' ')[0] + " "+SQLiteQueriesClass.getPower ("Comodin");
 	}
 	
 	// Update is called once per frame

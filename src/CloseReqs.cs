@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// The requirements window's close button. drawChars shrinks the panel from its current height,
+/// so rezise puts back the height the panel was built with before the next draw.
+/// </summary>
+public class CloseReqs : MonoBehaviour {
+
+	// The requirements panel (RequerimentsScript.father) and its height before any draw.
+	public RectTransform father;
+	public float alturaOriginal;
+	// The window that TimerHarvest / TorreGemaScript open.
+	public GameObject ventana;
+
+	public void rezise(){
+		father.sizeDelta = new Vector2(father.sizeDelta.x, alturaOriginal);
+	}
+
+	public void cerrar(){
+		rezise();
+		ventana.SetActive(false);
+	}
+}
