@@ -209,7 +209,7 @@ namespace Example {
 		// show: active state, children, then each component with the values a tester looks at.
 		static void Show (GameObject go) {
 			Console.WriteLine (go.name + (go.activeSelf ? " active" : " inactive") + (go.activeInHierarchy ? "" : " (hidden)")
-				+ ", children: " + string.Join (", ", go.transform.Cast<Transform> ().Select (t => t.name)));
+				+ ", children: " + (go.transform.childCount == 0 ? "none" : string.Join (", ", go.transform.Cast<Transform> ().Select (t => t.name))));
 			foreach (Component c in go.GetComponents<Component> ()) {
 				Type t = c.GetType ();
 				if (t.Assembly == typeof (TowerControll).Assembly) {
@@ -279,7 +279,7 @@ namespace Example {
 					string cell = b == null ? "x" : (b.color < 0 ? "-" : b.color.ToString ()) + (b.open ? "o" : "c") + (b.staticBlock ? "S" : "");
 					if (npcs.Any (n => n.ren == r && n.col == c))
 						cell += "@";
-					line += " " + cell.PadRight (4);
+					line += " " + cell.PadRight (3);
 				}
 				Console.WriteLine (line.TrimEnd ());
 			}

@@ -35,8 +35,9 @@ public class MapScript : MonoBehaviour {
 
     public Transform map;
     /// <summary>
-    /// This is the number of the sprite resource given to a recycled page. It starts at 2 and goes
-    /// up at index 0 and down at index 2.
+    /// This is the number of the top page's sprite resource: a page recycled to the top gets cont,
+    /// one recycled to the bottom gets cont - 2. It starts at 2 and goes up at index 0 and down at
+    /// index 2.
     /// </summary>
     int cont;
 
@@ -109,8 +110,8 @@ public class MapScript : MonoBehaviour {
                 cont--;
                 listMaps[0].position = anchorBottom1.position;
 
-                Sprite tmp = (Sprite)Resources.Load("" + cont, typeof(Sprite));
-                listMaps[2].GetComponent<Image>().sprite = tmp;
+                Sprite tmp = (Sprite)Resources.Load("" + (cont - 2), typeof(Sprite));
+                listMaps[0].GetComponent<Image>().sprite = tmp;
 
                 listMaps[0] = map3;
                 listMaps[1] = map1;
@@ -147,8 +148,8 @@ public class MapScript : MonoBehaviour {
                 cont--;
                 listMaps[0].position = anchorBottom2.position;
 
-                Sprite tmp = (Sprite)Resources.Load("" + cont, typeof(Sprite));
-                listMaps[2].GetComponent<Image>().sprite = tmp;
+                Sprite tmp = (Sprite)Resources.Load("" + (cont - 2), typeof(Sprite));
+                listMaps[0].GetComponent<Image>().sprite = tmp;
 
                 listMaps[0] = map1;
                 listMaps[1] = map2;
@@ -185,8 +186,8 @@ public class MapScript : MonoBehaviour {
             {
                 cont--;
                 listMaps[0].position = anchorBottom3.position;
-                Sprite tmp = (Sprite)Resources.Load("" + cont, typeof(Sprite));
-                listMaps[2].GetComponent<Image>().sprite = tmp;
+                Sprite tmp = (Sprite)Resources.Load("" + (cont - 2), typeof(Sprite));
+                listMaps[0].GetComponent<Image>().sprite = tmp;
 
                 listMaps[0] = map2;
                 listMaps[1] = map3;

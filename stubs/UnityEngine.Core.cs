@@ -37,6 +37,7 @@ namespace UnityEngine {
 		}
 
 		public override string ToString () {
+			if (destroyed) return "null";
 			return name + " (" + GetType ().FullName + ")";
 		}
 
@@ -529,28 +530,32 @@ namespace UnityEngine {
 		internal Vector3 ls = Vector3.one;
 		internal Transform par;
 		internal readonly List<Transform> kids = new List<Transform> ();
+		// Stamp of the last change to this transform's local values or parent (for cached world boxes).
+		internal int ver;
+		internal static int stamp;
 
 		internal Transform () {
+			ver = ++stamp;
 		}
 
 		public Vector3 localPosition {
 			get { return lp; }
-			set { lp = value; }
+			set { lp = value; ver = ++stamp; }
 		}
 
 		public Vector3 position {
 			get { return par == null ? lp : par.TransformPoint (lp); }
-			set { lp = par == null ? value : par.InverseTransformPoint (value); }
+			set { lp = par == null ? value : par.InverseTransformPoint (value); ver = ++stamp; }
 		}
 
 		public Quaternion localRotation {
 			get { return lr; }
-			set { lr = value; }
+			set { lr = value; ver = ++stamp; }
 		}
 
 		public Quaternion rotation {
 			get { return par == null ? lr : par.rotation * lr; }
-			set { lr = par == null ? value : Quaternion.Inverse (par.rotation) * value; }
+			set { lr = par == null ? value : Quaternion.Inverse (par.rotation) * value; ver = ++stamp; }
 		}
 
 		public Vector3 eulerAngles {
@@ -560,12 +565,12 @@ namespace UnityEngine {
 
 		public Vector3 localEulerAngles {
 			get { return lr.eulerAngles; }
-			set { lr = Quaternion.Euler (value); }
+			set { lr = Quaternion.Euler (value); ver = ++stamp; }
 		}
 
 		public Vector3 localScale {
 			get { return ls; }
-			set { ls = value; }
+			set { ls = value; ver = ++stamp; }
 		}
 
 		public Vector3 lossyScale {
@@ -614,6 +619,7 @@ namespace UnityEngine {
 			Vector3 ws = lossyScale;
 			if (par != null) par.kids.Remove (this);
 			par = p;
+			ver = ++stamp;
 			if (p != null) p.kids.Add (this);
 			if (worldPositionStays) {
 				position = wp;
@@ -691,6 +697,7 @@ namespace UnityEngine {
 
 		public void Rotate (Vector3 eulers, Space relativeTo) {
 			Quaternion q = Quaternion.Euler (eulers);
+			ver = ++stamp;
 			if (relativeTo == Space.Self) lr = lr * q;
 			else rotation = q * rotation;
 		}
@@ -709,6 +716,7 @@ namespace UnityEngine {
 
 		public void Rotate (Vector3 axis, float angle, Space relativeTo) {
 			Quaternion q = Quaternion.AngleAxis (angle, axis);
+			ver = ++stamp;
 			if (relativeTo == Space.Self) lr = lr * q;
 			else rotation = q * rotation;
 		}
@@ -819,6 +827,7 @@ namespace UnityEngine {
 			set {
 				Vector2 a = AnchorPoint;
 				lp = new Vector3 (value.x + a.x, value.y + a.y, lp.z);
+				ver = ++stamp;
 			}
 		}
 
@@ -850,6 +859,25 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
+		[NonSerialized] internal int boxStamp = -1;
+		[NonSerialized] internal Bounds box;
+		[NonSerialized] internal Vector3 boxCenter, boxSize;
+
+		// bounds, worked out again only when a transform above or the box itself has changed.
+		internal Bounds WorldBox () {
+			int m = 0;
+			for (Transform t = go.tr; t != null; t = t.par) if (t.ver > m) m = t.ver;
+			BoxCollider bc = this as BoxCollider;
+			if (m != boxStamp || (bc != null && (bc.center != boxCenter || bc.size != boxSize))) {
+				box = bounds;
+				boxStamp = m;
+				if (bc != null) {
+					boxCenter = bc.center;
+					boxSize = bc.size;
+				}
+			}
+			return box;
+		}
 
 		// World-space box; a plain collider is a point at the object's position.
 		public virtual Bounds bounds {
@@ -1156,6 +1184,7 @@ namespace UnityEngine {
 		internal static double now, unscaledNow, levelLoadTime;
 		internal static int frame;
 		internal static int hold;
+		static bool anyDestroyed;
 		static bool inFrame;
 
 		class SceneDef {
@@ -1236,6 +1265,7 @@ namespace UnityEngine {
 			foreach (GameObject go in objects.ToArray ()) {
 				if (!go.destroyed && go.tr.par == null) DestroyNow (go);
 			}
+			anyDestroyed = false;
 			objects.Clear ();
 			behaviours.Clear ();
 			updaters.Clear ();
@@ -1338,6 +1368,8 @@ namespace UnityEngine {
 		}
 
 		static void Compact () {
+			if (!anyDestroyed) return;
+			anyDestroyed = false;
 			objects.RemoveAll (g => g.destroyed);
 			behaviours.RemoveAll (b => b.destroyed);
 			updaters.RemoveAll (b => b.destroyed);
@@ -1505,6 +1537,7 @@ namespace UnityEngine {
 
 		internal static void DestroyNow (Object o) {
 			if (o.destroyed) return;
+			anyDestroyed = true;
 			if (o is GameObject) {
 				GameObject go = (GameObject)o;
 				List<GameObject> tree = new List<GameObject> ();
@@ -1584,6 +1617,7 @@ namespace UnityEngine {
 				} else {
 					t.lp = src.tr.position;
 					t.lr = src.tr.rotation;
+					t.ver = ++Transform.stamp;
 					if (parent != null) t.SetParent (parent, true);
 				}
 				SetActiveTree (t);
@@ -1810,7 +1844,7 @@ namespace UnityEngine {
 			exited.Clear ();
 			if (anyTrigger && n > 1) {
 				for (int i = 0; i < n; i++) {
-					Bounds b = live [i].bounds;
+					Bounds b = live [i].WorldBox ();
 					mins [i] = b.min;
 					maxs [i] = b.max;
 					keys [i] = mins [i].x;

@@ -33,12 +33,13 @@ namespace Example {
 			canvasRect.sizeDelta = new Vector2 (1920, 1080);
 			canvas.transform.position = new Vector3 (960, 540, 0);
 
-			// The scrolled map and its three pages: map2 on top, map3 in the middle, map1 below.
+			// The scrolled map and its three pages: map2 on top, map3 in the middle, map1 below,
+			// showing the numbered pages 2, 1 and 0 (MapScript counts the top page from 2).
 			GameObject strip = UI ("MapStrip", canvas.transform);
 			((RectTransform)strip.transform).sizeDelta = new Vector2 (1920, 6480);
-			RectTransform map1 = Page (strip.transform, "MapPage1", -2160, "1");
-			RectTransform map2 = Page (strip.transform, "MapPage2", 2160, "3");
-			RectTransform map3 = Page (strip.transform, "MapPage3", 0, "2");
+			RectTransform map1 = Page (strip.transform, "MapPage1", -2160, "0");
+			RectTransform map2 = Page (strip.transform, "MapPage2", 2160, "2");
+			RectTransform map3 = Page (strip.transform, "MapPage3", 0, "1");
 			GameObject pos1 = UI ("MapPos1", strip.transform);
 			pos1.transform.localPosition = new Vector3 (0, 2160, 0);
 			GameObject pos2 = UI ("MapPos2", strip.transform);
