@@ -142,6 +142,11 @@ namespace Example {
 				return Enum.Parse (t, s, true);
 			if (t == typeof (bool))
 				return bool.Parse (s);
+			if (t == typeof (Vector3) || t == typeof (Vector2)) {
+				float[] v = s.Split (',').Select (x => float.Parse (x, inv)).ToArray ();
+				Vector3 vector = new Vector3 (v [0], v [1], v.Length > 2 ? v [2] : 0f);
+				return t == typeof (Vector2) ? (object)(Vector2)vector : vector;
+			}
 			return System.Convert.ChangeType (s, t, inv);
 		}
 
@@ -219,7 +224,7 @@ namespace Example {
 					continue;
 				}
 				string line = "  " + t.Name;
-				foreach (string name in new string[]{"enabled", "text", "sprite", "fillAmount", "value", "position", "eulerAngles", "sharedMaterial", "enableEmission", "isPlaying"}) {
+				foreach (string name in new string[]{"enabled", "text", "sprite", "fillAmount", "value", "position", "localScale", "eulerAngles", "sharedMaterial", "enableEmission", "isPlaying"}) {
 					PropertyInfo p = t.GetProperty (name);
 					FieldInfo f = t.GetField (name);
 					if (p != null)
