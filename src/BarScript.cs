@@ -154,7 +154,7 @@ public class BarScript : MonoBehaviour
 			reqs.GetComponent<RequerimentsScript>().activar=true;
 			closeReqBtn.GetComponent<CloseReqs>().rezise();
 			reqs.GetComponent<RequerimentsScript>().drawChars();
-			runButton.GetComponent<RunLevel>().runGame = true;
+			runButton.GetComponent<RunLevel>().runGame = reqs.GetComponent<RequerimentsScript>().siJuega;
 			runButton.GetComponent<RunLevel>().dicChars = reqs.GetComponent<RequerimentsScript>().dicChars;
 		}
 	}

@@ -39,7 +39,8 @@ public class BuyCharMiniStore : MonoBehaviour {
 			SQLiteQueriesClass.setChar(charName,cant);
 			img.gameObject.SetActive(true);
 			transform.gameObject.SetActive(false);
-			button.GetComponent<RunLevel>().runGame=true;
+			// Play opens only when no other buy button of the panel is still showing.
+			button.GetComponent<RunLevel>().runGame=transform.parent.parent.parent.GetComponentsInChildren<BuyCharMiniStore>().Length==0;
 			charsMine.GetComponent<CharCounter>().setChars=true;
 			charsMine2.GetComponent<CharCounter>().setChars=true;
 		}

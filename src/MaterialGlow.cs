@@ -16,6 +16,7 @@ public class MaterialGlow : MonoBehaviour {
 	float extraGlow = .25f;
 	public void getOriginalMaterial(){
 		originalMat = GetComponent<Renderer> ().sharedMaterial;
+		matAux = null;
 	}
 	/// <summary>
 	/// Stops any blink first so a tween cannot overwrite the brightened colour.
@@ -23,7 +24,8 @@ public class MaterialGlow : MonoBehaviour {
 	public void glowOn(){
 		stopBlink = true;
 		iTween.Stop (this.gameObject);
-		// The copy is made once and reused, so the shared material itself is never tinted.
+		// The copy is made once for each original material and reused, so the shared material itself
+		// is never tinted.
 		if (matAux == null) {
 			if (originalMat == null) {
 				originalMat = GetComponent<Renderer> ().sharedMaterial;
