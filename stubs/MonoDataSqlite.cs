@@ -4,7 +4,7 @@ using System;
 
 namespace Mono.Data.Sqlite {
 
-	public class SqliteConnection : IDisposable {
+	public class SqliteConnection {
 		internal readonly Microsoft.Data.Sqlite.SqliteConnection inner;
 
 		// Mono takes "URI=file:PATH"; Microsoft.Data.Sqlite takes "Data Source=PATH". Pooling is off
@@ -28,10 +28,6 @@ namespace Mono.Data.Sqlite {
 		public SqliteCommand CreateCommand () {
 			return new SqliteCommand (inner.CreateCommand ());
 		}
-
-		public void Dispose () {
-			inner.Dispose ();
-		}
 	}
 
 	public class SqliteCommand : IDisposable {
@@ -44,7 +40,6 @@ namespace Mono.Data.Sqlite {
 		}
 
 		public string CommandText {
-			get { return inner.CommandText; }
 			set { inner.CommandText = value; }
 		}
 
@@ -73,7 +68,7 @@ namespace Mono.Data.Sqlite {
 		}
 	}
 
-	public class SqliteDataReader : IDisposable {
+	public class SqliteDataReader {
 		readonly Microsoft.Data.Sqlite.SqliteDataReader inner;
 
 		internal SqliteDataReader (Microsoft.Data.Sqlite.SqliteDataReader inner) {
@@ -94,10 +89,6 @@ namespace Mono.Data.Sqlite {
 
 		public void Close () {
 			inner.Close ();
-		}
-
-		public void Dispose () {
-			inner.Dispose ();
 		}
 	}
 }

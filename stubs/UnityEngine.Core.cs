@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: objects, components, the transform hierarchy, Instantiate and
 // Destroy, the frame loop with its messages, coroutines and trigger checks, time, random numbers,
-// debug output, application paths, PlayerPrefs, Resources and scene loading. Nothing is drawn.
+// debug output, the application's data path, PlayerPrefs, Resources and scene loading. Nothing is
+// drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -63,10 +64,6 @@ namespace UnityEngine {
 			return !(a == b);
 		}
 
-		public static implicit operator bool (Object o) {
-			return !IsNull (o);
-		}
-
 		internal Object CloneOther () {
 			Object o = (Object)MemberwiseClone ();
 			o.id = nextId++;
@@ -74,44 +71,12 @@ namespace UnityEngine {
 			return o;
 		}
 
-		public static Object Instantiate (Object original) {
-			return Engine.Instantiate (original, false, Vector3.zero, Quaternion.identity, null, false);
-		}
-
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 			return Engine.Instantiate (original, true, position, rotation, null, false);
 		}
 
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation, Transform parent) {
-			return Engine.Instantiate (original, true, position, rotation, parent, false);
-		}
-
-		public static Object Instantiate (Object original, Transform parent) {
-			return Engine.Instantiate (original, false, Vector3.zero, Quaternion.identity, parent, false);
-		}
-
-		public static Object Instantiate (Object original, Transform parent, bool instantiateInWorldSpace) {
-			return Engine.Instantiate (original, false, Vector3.zero, Quaternion.identity, parent, instantiateInWorldSpace);
-		}
-
-		public static T Instantiate<T> (T original) where T : Object {
-			return (T)Instantiate ((Object)original);
-		}
-
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object {
 			return (T)Instantiate ((Object)original, position, rotation);
-		}
-
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-			return (T)Instantiate ((Object)original, position, rotation, parent);
-		}
-
-		public static T Instantiate<T> (T original, Transform parent) where T : Object {
-			return (T)Instantiate ((Object)original, parent);
-		}
-
-		public static T Instantiate<T> (T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
-			return (T)Instantiate ((Object)original, parent, instantiateInWorldSpace);
 		}
 
 		// Takes effect at the end of the frame (after the delay, in game time).
@@ -123,11 +88,6 @@ namespace UnityEngine {
 			if (IsNull (obj)) return;
 			if (t > 0f) Engine.delayedDestroys.Add (new KeyValuePair<Object, double> (obj, Engine.now + t));
 			else Engine.pendingDestroys.Add (obj);
-		}
-
-		public static void DestroyImmediate (Object obj) {
-			if (IsNull (obj)) return;
-			Engine.DestroyNow (obj);
 		}
 
 		public static void DontDestroyOnLoad (Object target) {
@@ -149,22 +109,6 @@ namespace UnityEngine {
 			}
 			return null;
 		}
-
-		public static T[] FindObjectsOfType<T> () where T : Object {
-			List<T> list = new List<T> ();
-			foreach (Object o in FindObjectsOfType (typeof (T))) list.Add ((T)o);
-			return list.ToArray ();
-		}
-
-		public static Object[] FindObjectsOfType (Type type) {
-			List<Object> list = new List<Object> ();
-			foreach (GameObject go in Engine.objects) {
-				if (go.destroyed || !go.activeH) continue;
-				if (type.IsInstanceOfType (go)) list.Add (go);
-				foreach (Component c in go.comps) if (type.IsInstanceOfType (c)) list.Add (c);
-			}
-			return list.ToArray ();
-		}
 	}
 
 	public sealed class GameObject : Object {
@@ -174,10 +118,6 @@ namespace UnityEngine {
 		internal bool activeH = true;
 		internal bool dontDestroy;
 		string m_tag = "Untagged";
-		public int layer;
-
-		public GameObject () : this ("New Game Object") {
-		}
 
 		public GameObject (string name) : this (name, false) {
 		}
@@ -205,10 +145,6 @@ namespace UnityEngine {
 		public string tag {
 			get { return m_tag; }
 			set { m_tag = value; }
-		}
-
-		public bool CompareTag (string tag) {
-			return m_tag == tag;
 		}
 
 		public bool activeSelf {
@@ -247,39 +183,10 @@ namespace UnityEngine {
 			return default (T);
 		}
 
-		public Component GetComponent (Type type) {
-			for (int i = 0; i < comps.Count; i++) {
-				if (type.IsInstanceOfType (comps [i])) return comps [i];
-			}
-			return null;
-		}
-
-		public Component GetComponent (string type) {
-			for (int i = 0; i < comps.Count; i++) {
-				if (comps [i].GetType ().Name == type) return comps [i];
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T> () {
 			List<T> list = new List<T> ();
 			foreach (Component c in comps) if (c is T) list.Add ((T)(object)c);
 			return list.ToArray ();
-		}
-
-		public Component[] GetComponents (Type type) {
-			List<Component> list = new List<Component> ();
-			foreach (Component c in comps) if (type.IsInstanceOfType (c)) list.Add (c);
-			return list.ToArray ();
-		}
-
-		public T GetComponentInChildren<T> () {
-			return GetComponentInChildren<T> (false);
-		}
-
-		public T GetComponentInChildren<T> (bool includeInactive) {
-			T[] all = GetComponentsInChildren<T> (includeInactive);
-			return all.Length > 0 ? all [0] : default (T);
 		}
 
 		public T[] GetComponentsInChildren<T> () {
@@ -298,69 +205,13 @@ namespace UnityEngine {
 			foreach (Transform k in t.kids) Collect (k, includeInactive, list);
 		}
 
-		public T GetComponentInParent<T> () {
-			for (Transform t = tr; t != null; t = t.par) {
-				if (!t.go.activeH) continue;
-				T c = t.go.GetComponent<T> ();
-				if (c != null) return c;
-			}
-			return default (T);
-		}
-
 		public void SendMessage (string methodName) {
 			Engine.Send (this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage (string methodName, object value) {
-			Engine.Send (this, methodName, value, true, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage (string methodName, object value, SendMessageOptions options) {
-			Engine.Send (this, methodName, value, true, options);
-		}
-
-		public void SendMessage (string methodName, SendMessageOptions options) {
-			Engine.Send (this, methodName, null, false, options);
-		}
-
-		public void BroadcastMessage (string methodName) {
-			Engine.Broadcast (tr, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage (string methodName, object value) {
-			Engine.Broadcast (tr, methodName, value, true, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) {
-			Engine.Broadcast (tr, methodName, value, true, options);
-		}
-
-		public void BroadcastMessage (string methodName, SendMessageOptions options) {
-			Engine.Broadcast (tr, methodName, null, false, options);
 		}
 
 		// Active objects only, by name or by path ("A/B/C").
 		public static GameObject Find (string name) {
 			return Engine.FindObject (name, false);
-		}
-
-		public static GameObject FindWithTag (string tag) {
-			return FindGameObjectWithTag (tag);
-		}
-
-		public static GameObject FindGameObjectWithTag (string tag) {
-			foreach (GameObject go in Engine.objects) {
-				if (!go.destroyed && go.activeH && go.m_tag == tag) return go;
-			}
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag (string tag) {
-			List<GameObject> list = new List<GameObject> ();
-			foreach (GameObject go in Engine.objects) {
-				if (!go.destroyed && go.activeH && go.m_tag == tag) list.Add (go);
-			}
-			return list.ToArray ();
 		}
 	}
 
@@ -385,28 +236,8 @@ namespace UnityEngine {
 			set { go.tag = value; }
 		}
 
-		public bool CompareTag (string tag) {
-			return go.CompareTag (tag);
-		}
-
 		public T GetComponent<T> () { return go.GetComponent<T> (); }
-		public Component GetComponent (Type type) { return go.GetComponent (type); }
-		public Component GetComponent (string type) { return go.GetComponent (type); }
-		public T[] GetComponents<T> () { return go.GetComponents<T> (); }
-		public Component[] GetComponents (Type type) { return go.GetComponents (type); }
-		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T> (); }
-		public T GetComponentInChildren<T> (bool includeInactive) { return go.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T> (); }
-		public T[] GetComponentsInChildren<T> (bool includeInactive) { return go.GetComponentsInChildren<T> (includeInactive); }
-		public T GetComponentInParent<T> () { return go.GetComponentInParent<T> (); }
-
-		public void SendMessage (string methodName) { go.SendMessage (methodName); }
-		public void SendMessage (string methodName, object value) { go.SendMessage (methodName, value); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { go.SendMessage (methodName, value, options); }
-		public void SendMessage (string methodName, SendMessageOptions options) { go.SendMessage (methodName, options); }
-		public void BroadcastMessage (string methodName) { go.BroadcastMessage (methodName); }
-		public void BroadcastMessage (string methodName, object value) { go.BroadcastMessage (methodName, value); }
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) { go.BroadcastMessage (methodName, value, options); }
 	}
 
 	public class Behaviour : Component {
@@ -435,15 +266,11 @@ namespace UnityEngine {
 		}
 
 		public Coroutine StartCoroutine (IEnumerator routine) {
-			return Engine.StartRoutine (this, routine, null);
+			return Engine.StartRoutine (this, routine);
 		}
 
 		public Coroutine StartCoroutine (string methodName) {
 			return StartCoroutine (methodName, null, false);
-		}
-
-		public Coroutine StartCoroutine (string methodName, object value) {
-			return StartCoroutine (methodName, value, true);
 		}
 
 		Coroutine StartCoroutine (string methodName, object value, bool hasValue) {
@@ -454,46 +281,11 @@ namespace UnityEngine {
 			}
 			IEnumerator e = Engine.InvokeMethod (this, m, value, hasValue) as IEnumerator;
 			if (e == null) return null;
-			return Engine.StartRoutine (this, e, methodName);
-		}
-
-		public void StopCoroutine (IEnumerator routine) {
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && c.routine == routine) c.done = true;
-		}
-
-		public void StopCoroutine (Coroutine routine) {
-			if (routine != null && routine.owner == this) routine.done = true;
-		}
-
-		public void StopCoroutine (string methodName) {
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && c.methodName == methodName) c.done = true;
+			return Engine.StartRoutine (this, e);
 		}
 
 		public void StopAllCoroutines () {
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && c.invokeName == null) c.done = true;
-		}
-
-		public void Invoke (string methodName, float time) {
-			Coroutine c = Engine.StartRoutine (this, Engine.InvokeLater (this, methodName, time, -1f), null);
-			if (c != null) c.invokeName = methodName;
-		}
-
-		public void InvokeRepeating (string methodName, float time, float repeatRate) {
-			Coroutine c = Engine.StartRoutine (this, Engine.InvokeLater (this, methodName, time, repeatRate), null);
-			if (c != null) c.invokeName = methodName;
-		}
-
-		public void CancelInvoke () {
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && c.invokeName != null) c.done = true;
-		}
-
-		public void CancelInvoke (string methodName) {
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && c.invokeName == methodName) c.done = true;
-		}
-
-		public bool IsInvoking (string methodName) {
-			foreach (Coroutine c in Engine.routines) if (c.owner == this && !c.done && c.invokeName == methodName) return true;
-			return false;
+			foreach (Coroutine c in Engine.routines) if (c.owner == this) c.done = true;
 		}
 	}
 
@@ -508,14 +300,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction {
-	}
-
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
-		internal string invokeName;
 		internal bool done;
 		internal int resumeFrame;
 		internal double waitUntil = -1;
@@ -560,12 +347,6 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler (value); }
-		}
-
-		public Vector3 localEulerAngles {
-			get { return lr.eulerAngles; }
-			set { lr = Quaternion.Euler (value); ver = ++stamp; }
 		}
 
 		public Vector3 localScale {
@@ -579,15 +360,6 @@ namespace UnityEngine {
 
 		public Vector3 forward {
 			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation (value); }
-		}
-
-		public Vector3 up {
-			get { return rotation * Vector3.up; }
-		}
-
-		public Vector3 right {
-			get { return rotation * Vector3.right; }
 		}
 
 		// Assigning keeps the world position, rotation and scale.
@@ -660,35 +432,8 @@ namespace UnityEngine {
 			return Find (name);
 		}
 
-		public bool IsChildOf (Transform p) {
-			for (Transform t = this; t != null; t = t.par) if (ReferenceEquals (t, p)) return true;
-			return false;
-		}
-
 		public IEnumerator GetEnumerator () {
 			for (int i = 0; i < kids.Count; i++) yield return kids [i];
-		}
-
-		public int GetSiblingIndex () {
-			return par == null ? 0 : par.kids.IndexOf (this);
-		}
-
-		public void SetSiblingIndex (int index) {
-			if (par == null) return;
-			par.kids.Remove (this);
-			par.kids.Insert (Math.Max (0, Math.Min (index, par.kids.Count)), this);
-		}
-
-		public void SetAsFirstSibling () {
-			SetSiblingIndex (0);
-		}
-
-		public void SetAsLastSibling () {
-			SetSiblingIndex (int.MaxValue);
-		}
-
-		public void DetachChildren () {
-			foreach (Transform k in kids.ToArray ()) k.SetParent (null, true);
 		}
 
 		public void Rotate (Vector3 eulers) {
@@ -706,48 +451,8 @@ namespace UnityEngine {
 			Rotate (new Vector3 (x, y, z), Space.Self);
 		}
 
-		public void Rotate (float x, float y, float z, Space relativeTo) {
-			Rotate (new Vector3 (x, y, z), relativeTo);
-		}
-
-		public void Rotate (Vector3 axis, float angle) {
-			Rotate (axis, angle, Space.Self);
-		}
-
-		public void Rotate (Vector3 axis, float angle, Space relativeTo) {
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			ver = ++stamp;
-			if (relativeTo == Space.Self) lr = lr * q;
-			else rotation = q * rotation;
-		}
-
-		public void Translate (Vector3 translation) {
-			Translate (translation, Space.Self);
-		}
-
-		public void Translate (Vector3 translation, Space relativeTo) {
-			if (relativeTo == Space.Self) position = position + TransformDirection (translation);
-			else position = position + translation;
-		}
-
-		public void Translate (float x, float y, float z) {
-			Translate (new Vector3 (x, y, z), Space.Self);
-		}
-
-		public void Translate (float x, float y, float z, Space relativeTo) {
-			Translate (new Vector3 (x, y, z), relativeTo);
-		}
-
 		public void LookAt (Transform target) {
 			LookAt (target.position, Vector3.up);
-		}
-
-		public void LookAt (Transform target, Vector3 worldUp) {
-			LookAt (target.position, worldUp);
-		}
-
-		public void LookAt (Vector3 worldPosition) {
-			LookAt (worldPosition, Vector3.up);
 		}
 
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp) {
@@ -761,97 +466,24 @@ namespace UnityEngine {
 			return par == null ? v : par.TransformPoint (v);
 		}
 
-		public Vector3 TransformPoint (float x, float y, float z) {
-			return TransformPoint (new Vector3 (x, y, z));
-		}
-
 		public Vector3 InverseTransformPoint (Vector3 p) {
 			Vector3 v = par == null ? p : par.InverseTransformPoint (p);
 			return Divide (Quaternion.Inverse (lr) * (v - lp), ls);
 		}
-
-		public Vector3 TransformDirection (Vector3 d) {
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection (Vector3 d) {
-			return Quaternion.Inverse (rotation) * d;
-		}
-
-		public Vector3 TransformVector (Vector3 v) {
-			return rotation * Vector3.Scale (lossyScale, v);
-		}
 	}
 
-	// The rectangle's size is sizeDelta plus the anchored share of the parent's rectangle; the
-	// local position is the pivot's place, anchoredPosition measures it from the anchor point.
+	// The anchors are always at the parent's centre, so the rectangle's size is sizeDelta; the
+	// local position is the pivot's place.
 	public sealed class RectTransform : Transform {
 		public Vector2 sizeDelta = new Vector2 (100f, 100f);
-		public Vector2 anchorMin = new Vector2 (0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2 (0.5f, 0.5f);
 		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
 
 		internal RectTransform () {
 		}
 
-		Rect ParentRect {
-			get {
-				RectTransform p = par as RectTransform;
-				return p != null ? p.rect : new Rect (0f, 0f, 0f, 0f);
-			}
-		}
-
 		public Rect rect {
 			get {
-				Rect pr = ParentRect;
-				float w = sizeDelta.x + pr.width * (anchorMax.x - anchorMin.x);
-				float h = sizeDelta.y + pr.height * (anchorMax.y - anchorMin.y);
-				return new Rect (-pivot.x * w, -pivot.y * h, w, h);
-			}
-		}
-
-		Vector2 AnchorPoint {
-			get {
-				Rect pr = ParentRect;
-				float ax = anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x;
-				float ay = anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y;
-				return new Vector2 (pr.x + pr.width * ax, pr.y + pr.height * ay);
-			}
-		}
-
-		public Vector2 anchoredPosition {
-			get {
-				Vector2 a = AnchorPoint;
-				return new Vector2 (lp.x - a.x, lp.y - a.y);
-			}
-			set {
-				Vector2 a = AnchorPoint;
-				lp = new Vector3 (value.x + a.x, value.y + a.y, lp.z);
-				ver = ++stamp;
-			}
-		}
-
-		public Vector2 offsetMin {
-			get {
-				Vector2 a = anchoredPosition;
-				return new Vector2 (a.x - sizeDelta.x * pivot.x, a.y - sizeDelta.y * pivot.y);
-			}
-			set {
-				Vector2 d = value - offsetMin;
-				sizeDelta = sizeDelta - d;
-				anchoredPosition = anchoredPosition + new Vector2 (d.x * (1f - pivot.x), d.y * (1f - pivot.y));
-			}
-		}
-
-		public Vector2 offsetMax {
-			get {
-				Vector2 a = anchoredPosition;
-				return new Vector2 (a.x + sizeDelta.x * (1f - pivot.x), a.y + sizeDelta.y * (1f - pivot.y));
-			}
-			set {
-				Vector2 d = value - offsetMax;
-				sizeDelta = sizeDelta + d;
-				anchoredPosition = anchoredPosition + new Vector2 (d.x * pivot.x, d.y * pivot.y);
+				return new Rect (-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 			}
 		}
 	}
@@ -915,16 +547,10 @@ namespace UnityEngine {
 		}
 	}
 
-	// Game time advances by Engine.FrameStep (times timeScale) every frame, so runs repeat.
+	// Game time advances by Engine.FrameStep every frame, so runs repeat.
 	public static class Time {
 		public static float time { get { return (float)Engine.now; } }
-		public static float deltaTime { get { return Engine.FrameStep * timeScale; } }
-		public static float timeScale = 1f;
-		public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
-		public static float unscaledTime { get { return (float)Engine.unscaledNow; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.unscaledNow; } }
-		public static float timeSinceLevelLoad { get { return (float)(Engine.now - Engine.levelLoadTime); } }
-		public static int frameCount { get { return Engine.frame; } }
+		public static float deltaTime { get { return Engine.FrameStep; } }
 	}
 
 	// Seeded by the host (InitState), so runs repeat.
@@ -933,10 +559,6 @@ namespace UnityEngine {
 
 		public static void InitState (int seed) {
 			rng = new System.Random (seed);
-		}
-
-		public static float value {
-			get { return (float)rng.NextDouble (); }
 		}
 
 		// The upper bound is excluded.
@@ -949,13 +571,6 @@ namespace UnityEngine {
 		public static float Range (float min, float max) {
 			return min + (float)rng.NextDouble () * (max - min);
 		}
-
-		public static Vector2 insideUnitCircle {
-			get {
-				double a = rng.NextDouble () * Math.PI * 2, r = Math.Sqrt (rng.NextDouble ());
-				return new Vector2 ((float)(Math.Cos (a) * r), (float)(Math.Sin (a) * r));
-			}
-		}
 	}
 
 	public static class Debug {
@@ -963,32 +578,12 @@ namespace UnityEngine {
 			Console.WriteLine (message == null ? "Null" : message.ToString ());
 		}
 
-		public static void Log (object message, Object context) {
-			Log (message);
-		}
-
-		public static void LogFormat (string format, params object[] args) {
-			Log (string.Format (format, args));
-		}
-
 		public static void LogWarning (object message) {
-			Log (message);
-		}
-
-		public static void LogWarning (object message, Object context) {
 			Log (message);
 		}
 
 		public static void LogError (object message) {
 			Log (message);
-		}
-
-		public static void LogError (object message, Object context) {
-			Log (message);
-		}
-
-		public static void LogException (Exception exception) {
-			Engine.LogException (exception);
 		}
 	}
 
@@ -1001,14 +596,6 @@ namespace UnityEngine {
 				if (!Directory.Exists (p)) Directory.CreateDirectory (p);
 				return p;
 			}
-		}
-
-		public static string streamingAssetsPath {
-			get { return Path.Combine (AppContext.BaseDirectory, "StreamingAssets"); }
-		}
-
-		public static string dataPath {
-			get { return AppContext.BaseDirectory; }
 		}
 
 		// On a phone this ends the app; here it is only noted.
@@ -1097,11 +684,9 @@ namespace UnityEngine {
 
 		public static void SetInt (string key, int value) { Set (key, value); }
 		public static void SetFloat (string key, float value) { Set (key, value); }
-		public static void SetString (string key, string value) { Set (key, value); }
 
 		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static float GetFloat (string key) { return GetFloat (key, 0f); }
-		public static string GetString (string key) { return GetString (key, ""); }
 
 		public static int GetInt (string key, int defaultValue) {
 			object v;
@@ -1112,38 +697,12 @@ namespace UnityEngine {
 			object v;
 			return Values.TryGetValue (key, out v) && v is float ? (float)v : defaultValue;
 		}
-
-		public static string GetString (string key, string defaultValue) {
-			object v;
-			return Values.TryGetValue (key, out v) && v is string ? (string)v : defaultValue;
-		}
-
-		public static bool HasKey (string key) {
-			return Values.ContainsKey (key);
-		}
-
-		public static void DeleteKey (string key) {
-			if (Values.Remove (key)) Save ();
-		}
-
-		public static void DeleteAll () {
-			Values.Clear ();
-			Save ();
-		}
 	}
 
 	// A Sprite named after the file, for a path that has a file (any extension) under the build's
 	// Resources folder; null otherwise. The same path gives the same Sprite.
 	public static class Resources {
 		internal static readonly Dictionary<string, Sprite> cache = new Dictionary<string, Sprite> ();
-
-		public static Object Load (string path) {
-			return Load (path, typeof (Sprite));
-		}
-
-		public static T Load<T> (string path) where T : Object {
-			return Load (path, typeof (T)) as T;
-		}
 
 		public static Object Load (string path, Type systemTypeInstance) {
 			if (!systemTypeInstance.IsAssignableFrom (typeof (Sprite))) return null;
@@ -1181,7 +740,7 @@ namespace UnityEngine {
 		static HashSet<long> touching = new HashSet<long> ();
 		static readonly Dictionary<long, KeyValuePair<Collider, Collider>> touchingPairs = new Dictionary<long, KeyValuePair<Collider, Collider>> ();
 
-		internal static double now, unscaledNow, levelLoadTime;
+		internal static double now;
 		internal static int frame;
 		internal static int hold;
 		static bool anyDestroyed;
@@ -1196,7 +755,7 @@ namespace UnityEngine {
 		static readonly List<SceneDef> scenes = new List<SceneDef> ();
 		static SceneDef pendingLoad;
 		internal static AsyncOperation asyncLoad;
-		internal static SceneManagement.Scene activeScene = new SceneManagement.Scene ("", -1);
+		internal static SceneManagement.Scene activeScene = new SceneManagement.Scene ("");
 
 		static string persistentDataPath;
 
@@ -1281,10 +840,9 @@ namespace UnityEngine {
 			touchingPairs.Clear ();
 			pendingLoad = null;
 			asyncLoad = null;
-			activeScene = new SceneManagement.Scene ("", -1);
-			now = unscaledNow = levelLoadTime = 0;
+			activeScene = new SceneManagement.Scene ("");
+			now = 0;
 			frame = 0;
-			Time.timeScale = 1f;
 			SceneManagement.SceneManager.sceneLoaded = null;
 			PlayerPrefs.loadedFrom = null;
 			Resources.cache.Clear ();
@@ -1300,8 +858,7 @@ namespace UnityEngine {
 		public static void Step () {
 			inFrame = true;
 			frame++;
-			now += FrameStep * Time.timeScale;
-			unscaledNow += FrameStep;
+			now += FrameStep;
 
 			// Start, for behaviours enabled before this frame.
 			List<MonoBehaviour> starting = pendingStart;
@@ -1417,8 +974,7 @@ namespace UnityEngine {
 				if (!go.destroyed && go.tr.par == null && !go.dontDestroy) DestroyNow (go);
 			}
 			Compact ();
-			activeScene = new SceneManagement.Scene (s.name, s.index);
-			levelLoadTime = now;
+			activeScene = new SceneManagement.Scene (s.name);
 			hold++;
 			try {
 				s.build ();
@@ -1636,7 +1192,6 @@ namespace UnityEngine {
 		static GameObject CloneTree (GameObject src, Transform parentCopy, Dictionary<Object, Object> map, List<MonoBehaviour> made) {
 			GameObject g = new GameObject (src.name, src.tr is RectTransform);
 			g.tag = src.tag;
-			g.layer = src.layer;
 			g.activeSelfF = src.activeSelfF;
 			Transform st = src.tr, t = g.tr;
 			t.lp = st.lp;
@@ -1645,8 +1200,6 @@ namespace UnityEngine {
 			if (st is RectTransform) {
 				RectTransform sr = (RectTransform)st, r = (RectTransform)t;
 				r.sizeDelta = sr.sizeDelta;
-				r.anchorMin = sr.anchorMin;
-				r.anchorMax = sr.anchorMax;
 				r.pivot = sr.pivot;
 			}
 			map [src] = g;
@@ -1743,7 +1296,7 @@ namespace UnityEngine {
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartRoutine (MonoBehaviour owner, IEnumerator routine, string methodName) {
+		internal static Coroutine StartRoutine (MonoBehaviour owner, IEnumerator routine) {
 			if (routine == null) return null;
 			if (!owner.go.activeH) {
 				Debug.LogError ("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -1752,7 +1305,6 @@ namespace UnityEngine {
 			Coroutine c = new Coroutine ();
 			c.owner = owner;
 			c.routine = routine;
-			c.methodName = methodName;
 			routines.Add (c);
 			Advance (c);
 			return c;
@@ -1778,7 +1330,7 @@ namespace UnityEngine {
 			c.waitOp = null;
 			if (cur is WaitForSeconds) c.waitUntil = now + ((WaitForSeconds)cur).seconds;
 			else if (cur is Coroutine) c.waitFor = (Coroutine)cur;
-			else if (cur is IEnumerator) c.waitFor = StartRoutine (c.owner, (IEnumerator)cur, null);
+			else if (cur is IEnumerator) c.waitFor = StartRoutine (c.owner, (IEnumerator)cur);
 			else if (cur is AsyncOperation) c.waitOp = (AsyncOperation)cur;
 		}
 
@@ -1798,17 +1350,6 @@ namespace UnityEngine {
 				Advance (c);
 			}
 			routines.RemoveAll (c => c.done);
-		}
-
-		internal static IEnumerator InvokeLater (MonoBehaviour b, string methodName, float time, float repeat) {
-			if (time > 0f) yield return new WaitForSeconds (time);
-			else yield return null;
-			while (true) {
-				MethodInfo m = FindMethod (b.GetType (), methodName, false);
-				if (m != null) StartIfRoutine (b, InvokeMethod (b, m, null, false));
-				if (repeat < 0f) yield break;
-				yield return new WaitForSeconds (repeat);
-			}
 		}
 
 		// ---- triggers ----
@@ -2032,12 +1573,6 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void Broadcast (Transform t, string methodName, object value, bool hasValue, SendMessageOptions options) {
-			if (!t.go.activeH) return;
-			Send (t.go, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform k in t.kids.ToArray ()) Broadcast (k, methodName, value, hasValue, SendMessageOptions.DontRequireReceiver);
-		}
-
 		static void Call (MonoBehaviour b, Action<MonoBehaviour> a) {
 			if (a == null) return;
 			try {
@@ -2060,7 +1595,6 @@ namespace UnityEngine {
 		public bool allowSceneActivation = true;
 		public float progress;
 		public bool isDone;
-		public int priority;
 	}
 }
 
@@ -2070,17 +1604,12 @@ namespace UnityEngine.SceneManagement {
 
 	public struct Scene {
 		readonly string m_name;
-		readonly int m_index;
 
-		internal Scene (string name, int index) {
+		internal Scene (string name) {
 			m_name = name;
-			m_index = index;
 		}
 
 		public string name { get { return m_name; } }
-		public int buildIndex { get { return m_index; } }
-		public bool isLoaded { get { return m_index >= 0; } }
-		public bool IsValid () { return m_index >= 0; }
 	}
 
 	// Loads happen at the end of the frame (or at once between frames).
@@ -2097,14 +1626,6 @@ namespace UnityEngine.SceneManagement {
 
 		public static AsyncOperation LoadSceneAsync (string sceneName) {
 			return Engine.LoadSceneAsync (sceneName, -1);
-		}
-
-		public static AsyncOperation LoadSceneAsync (int sceneBuildIndex) {
-			return Engine.LoadSceneAsync (null, sceneBuildIndex);
-		}
-
-		public static Scene GetActiveScene () {
-			return Engine.activeScene;
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the plain holders the scripts use (inspector attributes,
 // UnityEvent, Material, Sprite, Renderer, Camera, Animator, audio, ParticleSystem, immediate-mode
-// GUI). Nothing is drawn or heard; each keeps the state the scripts set so the host can show it.
+// GUI). Nothing is drawn or heard; most keep the state the scripts set so the host can show it.
 using System;
 using System.Collections.Generic;
 
@@ -36,13 +36,11 @@ namespace UnityEngine {
 		}
 
 		public Color color {
-			get { return GetColor ("_Color"); }
 			set { SetColor ("_Color", value); }
 		}
 
 		public Vector2 mainTextureOffset {
 			get { return GetTextureOffset ("_MainTex"); }
-			set { SetTextureOffset ("_MainTex", value); }
 		}
 
 		public void SetColor (string propertyName, Color value) {
@@ -103,30 +101,14 @@ namespace UnityEngine {
 		}
 	}
 
-	// Keeps the parameters the scripts set, in the order first set, so the host can show them; no
-	// animation runs. A list, so that a copy made by Instantiate has its own.
+	// No animation runs; SetBool keeps each parameter so the state can be looked at.
 	public class Animator : Behaviour {
-		[Serializable]
-		public struct BoolParameter {
-			public string name;
-			public bool value;
-		}
-
 		public float speed = 1f;
-		public List<BoolParameter> bools = new List<BoolParameter> ();
+		// Kept for the running object only: a copy starts with no parameters set.
+		[NonSerialized] public Dictionary<string, bool> bools = new Dictionary<string, bool> ();
 
 		public void SetBool (string name, bool value) {
-			BoolParameter p = new BoolParameter ();
-			p.name = name;
-			p.value = value;
-			int i = bools.FindIndex (b => b.name == name);
-			if (i >= 0) bools [i] = p;
-			else bools.Add (p);
-		}
-
-		public bool GetBool (string name) {
-			int i = bools.FindIndex (b => b.name == name);
-			return i >= 0 && bools [i].value;
+			bools [name] = value;
 		}
 	}
 
@@ -167,23 +149,6 @@ namespace UnityEngine {
 		[SerializeField] bool emissionEnabled = true;
 		[NonSerialized] bool playing;
 
-		public struct EmissionModule {
-			readonly ParticleSystem system;
-
-			internal EmissionModule (ParticleSystem system) {
-				this.system = system;
-			}
-
-			public bool enabled {
-				get { return system.emissionEnabled; }
-				set { system.emissionEnabled = value; }
-			}
-		}
-
-		public EmissionModule emission {
-			get { return new EmissionModule (this); }
-		}
-
 		public bool enableEmission {
 			get { return emissionEnabled; }
 			set { emissionEnabled = value; }
@@ -199,14 +164,6 @@ namespace UnityEngine {
 			} else {
 				playing = true;
 			}
-		}
-
-		public void Play () {
-			Play (true);
-		}
-
-		public void Stop () {
-			playing = false;
 		}
 	}
 
@@ -263,14 +220,6 @@ namespace UnityEngine {
 		public static bool Toggle (Rect position, bool value, string text, GUIStyle style) {
 			return Toggle (position, value, text);
 		}
-
-		public static bool Button (Rect position, string text) {
-			return TakeClick (text);
-		}
-
-		public static bool Button (Rect position, string text, GUIStyle style) {
-			return TakeClick (text);
-		}
 	}
 }
 
@@ -285,10 +234,6 @@ namespace UnityEngine.Events {
 
 		public void AddListener (UnityAction call) {
 			listeners.Add (call);
-		}
-
-		public void RemoveListener (UnityAction call) {
-			listeners.Remove (call);
 		}
 
 		public void RemoveAllListeners () {

@@ -4,7 +4,6 @@
 namespace UnityEngine.UI {
 
 	public class Graphic : MonoBehaviour {
-		public Color color = Color.white;
 
 		// The object's RectTransform (objects made for UI have one as their transform).
 		public RectTransform rectTransform {
@@ -40,12 +39,10 @@ namespace UnityEngine.UI {
 		[SerializeField] float m_Value = 0f;
 
 		public float minValue {
-			get { return m_MinValue; }
 			set { m_MinValue = value; this.value = m_Value; }
 		}
 
 		public float maxValue {
-			get { return m_MaxValue; }
 			set { m_MaxValue = value; this.value = m_Value; }
 		}
 

@@ -8,41 +8,20 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
-		public static float Tan (float f) { return (float)Math.Tan (f); }
-		public static float Asin (float f) { return (float)Math.Asin (f); }
-		public static float Acos (float f) { return (float)Math.Acos (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
-		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
-		public static float Round (float f) { return (float)Math.Round (f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
-		public static int RoundToInt (float f) { return (int)Math.Round (f); }
-		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
 
 		public static float Clamp (float value, float min, float max) {
-			if (value < min) value = min;
-			else if (value > max) value = max;
-			return value;
-		}
-
-		public static int Clamp (int value, int min, int max) {
 			if (value < min) value = min;
 			else if (value > max) value = max;
 			return value;
@@ -52,30 +31,8 @@ namespace UnityEngine {
 			return Clamp (value, 0f, 1f);
 		}
 
-		public static float Lerp (float a, float b, float t) {
-			return a + (b - a) * Clamp01 (t);
-		}
-
-		public static float LerpUnclamped (float a, float b, float t) {
-			return a + (b - a) * t;
-		}
-
 		public static float Repeat (float t, float length) {
 			return Clamp (t - Floor (t / length) * length, 0f, length);
-		}
-
-		public static float PingPong (float t, float length) {
-			t = Repeat (t, length * 2f);
-			return length - Abs (t - length);
-		}
-
-		public static float MoveTowards (float current, float target, float maxDelta) {
-			if (Abs (target - current) <= maxDelta) return target;
-			return current + Sign (target - current) * maxDelta;
-		}
-
-		public static bool Approximately (float a, float b) {
-			return Abs (b - a) < Max (1E-06f * Max (Abs (a), Abs (b)), Epsilon * 8f);
 		}
 	}
 
@@ -95,63 +52,7 @@ namespace UnityEngine {
 			this.y = y;
 		}
 
-		public float this [int index] {
-			get {
-				switch (index) {
-				case 0: return x;
-				case 1: return y;
-				default: throw new IndexOutOfRangeException ("Invalid Vector2 index!");
-				}
-			}
-			set {
-				switch (index) {
-				case 0: x = value; break;
-				case 1: y = value; break;
-				default: throw new IndexOutOfRangeException ("Invalid Vector2 index!");
-				}
-			}
-		}
-
 		public static Vector2 zero { get { return new Vector2 (0f, 0f); } }
-		public static Vector2 one { get { return new Vector2 (1f, 1f); } }
-		public static Vector2 up { get { return new Vector2 (0f, 1f); } }
-		public static Vector2 down { get { return new Vector2 (0f, -1f); } }
-		public static Vector2 left { get { return new Vector2 (-1f, 0f); } }
-		public static Vector2 right { get { return new Vector2 (1f, 0f); } }
-
-		public float sqrMagnitude { get { return x * x + y * y; } }
-		public float magnitude { get { return Mathf.Sqrt (x * x + y * y); } }
-
-		public Vector2 normalized {
-			get {
-				float m = magnitude;
-				return m > 1E-05f ? this / m : zero;
-			}
-		}
-
-		public static float Distance (Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float Dot (Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
-
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) {
-			t = Mathf.Clamp01 (t);
-			return new Vector2 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-		}
-
-		public static Vector2 MoveTowards (Vector2 current, Vector2 target, float maxDistanceDelta) {
-			Vector2 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f) return target;
-			return current + d / m * maxDistanceDelta;
-		}
-
-		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
-		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
-		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
-		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator * (float d, Vector2 a) { return new Vector2 (a.x * d, a.y * d); }
-		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0f); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
@@ -189,33 +90,11 @@ namespace UnityEngine {
 			this.z = 0f;
 		}
 
-		public float this [int index] {
-			get {
-				switch (index) {
-				case 0: return x;
-				case 1: return y;
-				case 2: return z;
-				default: throw new IndexOutOfRangeException ("Invalid Vector3 index!");
-				}
-			}
-			set {
-				switch (index) {
-				case 0: x = value; break;
-				case 1: y = value; break;
-				case 2: z = value; break;
-				default: throw new IndexOutOfRangeException ("Invalid Vector3 index!");
-				}
-			}
-		}
-
 		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
 		public static Vector3 up { get { return new Vector3 (0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3 (0f, -1f, 0f); } }
-		public static Vector3 left { get { return new Vector3 (-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3 (1f, 0f, 0f); } }
 		public static Vector3 forward { get { return new Vector3 (0f, 0f, 1f); } }
-		public static Vector3 back { get { return new Vector3 (0f, 0f, -1f); } }
 
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return Mathf.Sqrt (x * x + y * y + z * z); } }
@@ -225,10 +104,6 @@ namespace UnityEngine {
 				float m = magnitude;
 				return m > 1E-05f ? this / m : zero;
 			}
-		}
-
-		public void Normalize () {
-			this = normalized;
 		}
 
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
@@ -242,22 +117,6 @@ namespace UnityEngine {
 			return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z);
 		}
 
-		// Degrees between the two directions, 0..180.
-		public static float Angle (Vector3 from, Vector3 to) {
-			float d = Mathf.Sqrt (from.sqrMagnitude * to.sqrMagnitude);
-			if (d < 1E-15f) return 0f;
-			return (float)Math.Acos (Mathf.Clamp (Dot (from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-		}
-
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) {
-			t = Mathf.Clamp01 (t);
-			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 LerpUnclamped (Vector3 a, Vector3 b, float t) {
-			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
 		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta) {
 			Vector3 d = target - current;
 			float m = d.magnitude;
@@ -267,9 +126,7 @@ namespace UnityEngine {
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
 		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
@@ -326,9 +183,6 @@ namespace UnityEngine {
 				(xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
 		}
 
-		public static bool operator == (Quaternion a, Quaternion b) { return Dot (a, b) > 0.999999f; }
-		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
-
 		public static float Dot (Quaternion a, Quaternion b) {
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		}
@@ -373,9 +227,6 @@ namespace UnityEngine {
 				}
 				return new Vector3 (Wrap360 (ax), Wrap360 (ay), Wrap360 (az));
 			}
-			set {
-				this = Euler (value);
-			}
 		}
 
 		static float Wrap360 (float a) {
@@ -385,10 +236,6 @@ namespace UnityEngine {
 			if (a >= 359.9999f) a = 0f;
 			// Adding 0 turns -0 into 0, so it prints as 0.0.
 			return a + 0f;
-		}
-
-		public static Quaternion LookRotation (Vector3 forward) {
-			return LookRotation (forward, Vector3.up);
 		}
 
 		// Turns forward (z) to the given direction with its up (y) as close to upwards as it goes.
@@ -433,33 +280,6 @@ namespace UnityEngine {
 			return new Quaternion (q.x / m, q.y / m, q.z / m, q.w / m);
 		}
 
-		// Degrees between the two rotations.
-		public static float Angle (Quaternion a, Quaternion b) {
-			float d = Mathf.Min (Mathf.Abs (Dot (a, b)), 1f);
-			return d > 0.999999f ? 0f : (float)Math.Acos (d) * 2f * Mathf.Rad2Deg;
-		}
-
-		public static Quaternion Lerp (Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01 (t);
-			if (Dot (a, b) < 0f) b = new Quaternion (-b.x, -b.y, -b.z, -b.w);
-			return Normalize (new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-		}
-
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01 (t);
-			float d = Dot (a, b);
-			if (d < 0f) {
-				b = new Quaternion (-b.x, -b.y, -b.z, -b.w);
-				d = -d;
-			}
-			if (d > 0.9995f) return Lerp (a, b, t);
-			float th = (float)Math.Acos (d);
-			float s = Mathf.Sin (th);
-			float wa = Mathf.Sin ((1f - t) * th) / s;
-			float wb = Mathf.Sin (t * th) / s;
-			return new Quaternion (a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-		}
-
 		public override bool Equals (object other) {
 			if (!(other is Quaternion)) return false;
 			Quaternion q = (Quaternion)other;
@@ -497,39 +317,7 @@ namespace UnityEngine {
 		}
 
 		public static Color white { get { return new Color (1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color (0f, 0f, 0f, 1f); } }
-		public static Color red { get { return new Color (1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color (0f, 1f, 0f, 1f); } }
-		public static Color blue { get { return new Color (0f, 0f, 1f, 1f); } }
-		public static Color yellow { get { return new Color (1f, 0.921568632f, 0.0156862754f, 1f); } }
-		public static Color cyan { get { return new Color (0f, 1f, 1f, 1f); } }
-		public static Color magenta { get { return new Color (1f, 0f, 1f, 1f); } }
-		public static Color gray { get { return new Color (0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color clear { get { return new Color (0f, 0f, 0f, 0f); } }
-
-		public static Color Lerp (Color a, Color b, float t) {
-			t = Mathf.Clamp01 (t);
-			return new Color (a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static Color operator + (Color a, Color b) { return new Color (a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator - (Color a, Color b) { return new Color (a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator * (Color a, Color b) { return new Color (a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static Color operator * (Color a, float f) { return new Color (a.r * f, a.g * f, a.b * f, a.a * f); }
-		public static Color operator * (float f, Color a) { return new Color (a.r * f, a.g * f, a.b * f, a.a * f); }
-		public static Color operator / (Color a, float f) { return new Color (a.r / f, a.g / f, a.b / f, a.a / f); }
-
-		public static bool operator == (Color a, Color b) {
-			float dr = a.r - b.r, dg = a.g - b.g, db = a.b - b.b, da = a.a - b.a;
-			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
-		}
-
-		public static bool operator != (Color a, Color b) { return !(a == b); }
-
-		public static implicit operator Color (Color32 c) {
-			return new Color (c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-		}
 
 		public override bool Equals (object other) {
 			if (!(other is Color)) return false;
@@ -560,14 +348,6 @@ namespace UnityEngine {
 			this.a = a;
 		}
 
-		public static implicit operator Color32 (Color c) {
-			return new Color32 (ToByte (c.r), ToByte (c.g), ToByte (c.b), ToByte (c.a));
-		}
-
-		static byte ToByte (float f) {
-			return (byte)Mathf.Round (Mathf.Clamp01 (f) * 255f);
-		}
-
 		public override string ToString () {
 			return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
 		}
@@ -587,35 +367,6 @@ namespace UnityEngine {
 			this.height = height;
 		}
 
-		public Rect (Vector2 position, Vector2 size) {
-			x = position.x;
-			y = position.y;
-			width = size.x;
-			height = size.y;
-		}
-
-		public Vector2 position { get { return new Vector2 (x, y); } }
-		public Vector2 size { get { return new Vector2 (width, height); } }
-		public Vector2 center { get { return new Vector2 (x + width / 2f, y + height / 2f); } }
-		public Vector2 min { get { return new Vector2 (xMin, yMin); } }
-		public Vector2 max { get { return new Vector2 (xMax, yMax); } }
-		public float xMin { get { return Mathf.Min (x, x + width); } }
-		public float yMin { get { return Mathf.Min (y, y + height); } }
-		public float xMax { get { return Mathf.Max (x, x + width); } }
-		public float yMax { get { return Mathf.Max (y, y + height); } }
-
-		public bool Contains (Vector2 point) {
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains (Vector3 point) {
-			return Contains (new Vector2 (point.x, point.y));
-		}
-
-		public bool Overlaps (Rect other) {
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
-
 		public override string ToString () {
 			return "(x:" + ValueFormat.F (x, "F2") + ", y:" + ValueFormat.F (y, "F2") + ", width:" + ValueFormat.F (width, "F2") + ", height:" + ValueFormat.F (height, "F2") + ")";
 		}
@@ -632,45 +383,17 @@ namespace UnityEngine {
 			this.extents = size * 0.5f;
 		}
 
-		public Vector3 size {
-			get { return extents * 2f; }
-			set { extents = value * 0.5f; }
-		}
-
 		public Vector3 min {
 			get { return center - extents; }
-			set { SetMinMax (value, max); }
 		}
 
 		public Vector3 max {
 			get { return center + extents; }
-			set { SetMinMax (min, value); }
-		}
-
-		public void SetMinMax (Vector3 min, Vector3 max) {
-			extents = (max - min) * 0.5f;
-			center = min + extents;
-		}
-
-		public bool Contains (Vector3 point) {
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
 		}
 
 		public bool Intersects (Bounds other) {
 			Vector3 lo = min, hi = max, olo = other.min, ohi = other.max;
 			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
-		}
-
-		public void Encapsulate (Vector3 point) {
-			Vector3 lo = min, hi = max;
-			SetMinMax (new Vector3 (Mathf.Min (lo.x, point.x), Mathf.Min (lo.y, point.y), Mathf.Min (lo.z, point.z)),
-				new Vector3 (Mathf.Max (hi.x, point.x), Mathf.Max (hi.y, point.y), Mathf.Max (hi.z, point.z)));
-		}
-
-		public void Encapsulate (Bounds other) {
-			Encapsulate (other.min);
-			Encapsulate (other.max);
 		}
 
 		public override string ToString () {
