@@ -33,8 +33,11 @@ namespace Example {
 			TextWriter old = Console.Out;
 			StringWriter output = new StringWriter ();
 			Console.SetOut (output);
+			AudioClip sound = AudioSource.LastClipAtPoint;
 			try {
 				Run (line.Trim ());
+				if (AudioSource.LastClipAtPoint != sound)
+					Console.WriteLine ("last sound played: " + AudioSource.LastClipAtPoint.name);
 			} catch (Exception e) {
 				if (e is TargetInvocationException && e.InnerException != null)
 					e = e.InnerException;

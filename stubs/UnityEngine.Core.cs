@@ -847,6 +847,7 @@ namespace UnityEngine {
 			PlayerPrefs.loadedFrom = null;
 			Resources.cache.Clear ();
 			GUI.pendingClick = null;
+			AudioSource.LastClipAtPoint = null;
 			Object.nextId = 1;
 		}
 
