@@ -33,11 +33,11 @@ namespace Example {
 			TextWriter old = Console.Out;
 			StringWriter output = new StringWriter ();
 			Console.SetOut (output);
-			AudioClip sound = AudioSource.LastClipAtPoint;
+			AudioSource.ClipsPlayedAtPoint.Clear ();
 			try {
 				Run (line.Trim ());
-				if (AudioSource.LastClipAtPoint != sound)
-					Console.WriteLine ("last sound played: " + AudioSource.LastClipAtPoint.name);
+				foreach (AudioClip sound in AudioSource.ClipsPlayedAtPoint)
+					Console.WriteLine ("sound played: " + sound.name);
 			} catch (Exception e) {
 				if (e is TargetInvocationException && e.InnerException != null)
 					e = e.InnerException;
@@ -83,9 +83,8 @@ namespace Example {
 				Engine.Step ();
 				break;
 			case "gui":
-				Engine.ClickGui (Rest (line, 1));
-				Console.WriteLine ("clicked gui " + Rest (line, 1));
-				Engine.Step ();
+				int nth = w.Length > 2 ? int.Parse (w [2]) : 1;
+				Console.WriteLine ((Engine.ClickGui (w [1], nth) ? "clicked gui " : "no control ") + w [1] + (nth > 1 ? " " + nth : ""));
 				break;
 			case "focus":
 				Engine.SetFocus (bool.Parse (w [1]));

@@ -142,6 +142,7 @@ public class Block : MonoBehaviour
 		{
 			blockMesh.GetComponent<MeshRenderer>().material=GameControll.instance.towerControll.staticMaterial;
 			color=-1;	
+			blockMesh.GetComponent<MaterialGlow>().getOriginalMaterial();
 		}
 		// Static blocks drop the random jitter so the open and close scales start from exactly 1.
 		resetScale();
@@ -389,6 +390,7 @@ public class Block : MonoBehaviour
 	public void forceMaterial(Material nMat)
 	{
 		blockMesh.GetComponent<MeshRenderer>().material=nMat;
+		blockMesh.GetComponent<MaterialGlow>().getOriginalMaterial();
 	}
 	/// <summary>
 	/// Sets open early so the block counts as open while the web effect is on its way; fireWeb

@@ -789,8 +789,15 @@ namespace UnityEngine {
 			return FindObject (nameOrPath, true);
 		}
 
-		public static void ClickGui (string label) {
+		// Clicks the nth control of that label drawn in the next frame and runs that frame; false
+		// when no control took the click, which is then dropped.
+		public static bool ClickGui (string label, int nth) {
 			GUI.pendingClick = label;
+			GUI.pendingSkip = nth - 1;
+			Step ();
+			bool taken = GUI.pendingClick == null;
+			GUI.pendingClick = null;
+			return taken;
 		}
 
 		public static void SetFocus (bool focus) {
@@ -848,6 +855,7 @@ namespace UnityEngine {
 			Resources.cache.Clear ();
 			GUI.pendingClick = null;
 			AudioSource.LastClipAtPoint = null;
+			AudioSource.ClipsPlayedAtPoint.Clear ();
 			Object.nextId = 1;
 		}
 

@@ -115,13 +115,14 @@ namespace UnityEngine {
 	public class AudioClip : Object {
 	}
 
-	// No sound: a source plays from Play until Stop. PlayClipAtPoint plays nothing and keeps the
-	// clip in LastClipAtPoint for the host to show.
+	// No sound: a source plays from Play until Stop. PlayClipAtPoint plays nothing; it keeps the
+	// clip in LastClipAtPoint and adds it to ClipsPlayedAtPoint, which the host shows and clears.
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		[NonSerialized] bool playing;
 
 		public static AudioClip LastClipAtPoint;
+		public static readonly List<AudioClip> ClipsPlayedAtPoint = new List<AudioClip> ();
 
 		public bool isPlaying {
 			get { return playing; }
@@ -137,10 +138,12 @@ namespace UnityEngine {
 
 		public static void PlayClipAtPoint (AudioClip clip, Vector3 position) {
 			LastClipAtPoint = clip;
+			ClipsPlayedAtPoint.Add (clip);
 		}
 
 		public static void PlayClipAtPoint (AudioClip clip, Vector3 position, float volume) {
 			LastClipAtPoint = clip;
+			ClipsPlayedAtPoint.Add (clip);
 		}
 	}
 
@@ -192,10 +195,11 @@ namespace UnityEngine {
 		}
 	}
 
-	// Immediate-mode controls. The host's click (Engine.ClickGui) waits in pendingClick until the
-	// next OnGUI pass; the first control of that label in the pass takes it.
+	// Immediate-mode controls. The host's click (Engine.ClickGui) waits in pendingClick for the
+	// next OnGUI pass only; the control of that label that comes after pendingSkip others takes it.
 	public static class GUI {
 		internal static string pendingClick;
+		internal static int pendingSkip;
 		static GUISkin current;
 		static readonly GUISkin builtin = new GUISkin ();
 
@@ -206,7 +210,7 @@ namespace UnityEngine {
 		}
 
 		static bool TakeClick (string text) {
-			if (pendingClick != null && pendingClick == text) {
+			if (pendingClick != null && pendingClick == text && pendingSkip-- == 0) {
 				pendingClick = null;
 				return true;
 			}

@@ -12,11 +12,19 @@ namespace Tests {
 
 		[Fact]
 		public void LevelMenuClickOpensThatLevelsLoadingScreen () {
-			Run ("load Map", "gui L15");
+			// A click that no control takes is dropped, not kept for the menu.
+			Assert.Contains ("no control L1", Run ("gui L1"));
+			Run ("load Map", "wait 0.1");
+			Assert.Equal ("Map", Engine.ActiveSceneName);
+			Run ("gui L15");
 			// The label is not the level: "L15" sends level 29.
 			Assert.Equal ("LoadingGame", Engine.ActiveSceneName);
 			Assert.Equal (29, gc.level);
 			Assert.Equal (GameControll.gamplayType.Conquer, gc.typeGameplay);
+			// The second row repeats the labels: its "L1" sends level 30.
+			Run ("load Map", "gui L1 2");
+			Assert.Equal ("LoadingGame", Engine.ActiveSceneName);
+			Assert.Equal (30, gc.level);
 		}
 
 		[Fact]

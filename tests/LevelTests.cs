@@ -183,7 +183,9 @@ namespace Tests {
 				Play (chain);
 				Run ("wait 0.5");
 				Assert.All (chain, b => Assert.True (b.isDetached));
-				Run ("wait 2.5");
+				string fell = Run ("wait 2.5");
+				Assert.Contains ("sound played: coin1", fell);
+				Assert.Contains ("sound played: destroy", fell);
 				Assert.Equal (gc.numChars - killed, gc.leftChars);
 				Assert.Equal (killed, gc.coinsCount);
 			}

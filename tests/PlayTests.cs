@@ -203,6 +203,17 @@ namespace Tests {
 			Assert.Equal (original, tower.materials [1].GetColor ("_Color"));
 			Run ("release");
 			Assert.Equal (original, Shown (b));
+
+			// A block made static after the level starts glows from its static grey and goes back
+			// to it, each touch playing the static sound.
+			Block s = tower.blockGrid.Cast<GameObject> ().Select (go => go.GetComponent<Block> ()).First (x => x.color == -1 && !x.open);
+			Color grey = tower.staticMaterial.GetColor ("_Color");
+			for (int i = 0; i < 2; i++) {
+				Assert.Contains ("sound played: static", Run ("touch " + s.ren + " " + s.col));
+				Assert.Equal (grey.b + 0.25f, Shown (s).b, 3);
+				Run ("release");
+				Assert.Same (tower.staticMaterial, s.blockMesh.GetComponent<Renderer> ().sharedMaterial);
+			}
 		}
 
 		[Fact]
@@ -246,14 +257,10 @@ namespace Tests {
 		[Fact]
 		public void ParticleFixHoldsEmissionForOneFrame () {
 			Play ("Conquer");
-			Run ("touch 5 5", "release");
-			GameObject fx = Engine.Find ("SelectParticle(Clone)");
-			fx.SetActive (false);
-			Run ("add SelectParticle(Clone) CFX_ShurikenThreadFix");
-			fx.SetActive (true);
-			ParticleSystem ps = fx.GetComponent<ParticleSystem> ();
-			Assert.False (ps.enableEmission);
-			Engine.Step ();
+			Run ("touch 5 5");
+			ParticleSystem ps = Find<ParticleSystem> ("SelectParticle(Clone)");
+			Assert.False (ps.enableEmission || ps.isPlaying);
+			Run ("wait 0.02");
 			Assert.True (ps.enableEmission && ps.isPlaying);
 		}
 	}

@@ -251,6 +251,7 @@ namespace Example {
 		static Transform Particle (GameObject parent, string name) {
 			GameObject go = Child (parent, name, Vector3.zero);
 			go.AddComponent<ParticleSystem> ();
+			go.AddComponent<CFX_ShurikenThreadFix> ();
 			return go.transform;
 		}
 
