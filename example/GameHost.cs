@@ -226,7 +226,7 @@ namespace Example {
 					continue;
 				}
 				string line = "  " + t.Name;
-				foreach (string name in new string[]{"enabled", "text", "sprite", "fillAmount", "value", "position", "localScale", "eulerAngles", "sharedMaterial", "enableEmission", "isPlaying"}) {
+				foreach (string name in new string[]{"enabled", "text", "sprite", "fillAmount", "value", "position", "localScale", "sizeDelta", "eulerAngles", "sharedMaterial", "enableEmission", "isPlaying"}) {
 					PropertyInfo p = t.GetProperty (name);
 					FieldInfo f = t.GetField (name);
 					if (p != null)

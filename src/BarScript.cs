@@ -81,19 +81,22 @@ public class BarScript : MonoBehaviour
 								maxStorage = SQLiteQueriesClass.getMaxStorage (nameChar.name);
 								timeUp = 1f;
 								// Whole periods elapsed become troops: 400 s away at 150 s each
-								// adds 2. If that would reach maxStorage, nothing is credited and
-								// no countdown restarts.
+								// adds 2, and the next comes 50 s later. If that would reach
+								// maxStorage, storage is filled and no countdown restarts.
 								if (contador+(int)(secondsL/startTime) < maxStorage) {
 								contador = contador + (int)(secondsL/startTime);
 								SQLiteQueriesClass.setChar(nameChar.name, contador);
 								cantChar.text = string.Empty + contador + "/" + maxStorage;
-								secondsLbP = secondsL % startTime ;
+								// Seconds left of the cycle under way.
+								secondsLbP = startTime - secondsL % startTime ;
 						
 								timeUp= timeUp+(startTime - secondsLbP);						
 					Healt.fillAmount = factor * timeUp;
 								cortinaTrabajando = true;
-					StartCoroutine (Countdown(secondsLbP));
+					StartCoroutine (Countdown(secondsLbP+1));
 				}else{
+					SQLiteQueriesClass.setChar(nameChar.name, maxStorage);
+					cantChar.text = string.Empty + maxStorage + "/" + maxStorage;
 					return;
 				}
 						} else {				
@@ -114,9 +117,9 @@ public class BarScript : MonoBehaviour
 				}
 		}
 	 private IEnumerator Countdown(float secondsLeft){
-		// Equals 1/secondsLeft, so with timeUp starting at 1 the fill reaches 1 as the loop ends.
-		// A value of 151 gives about 0.0066 per second.
-		factor = 1-((secondsLeft-1f)/secondsLeft);
+		// One over the whole period plus 1, so the fill reaches 1 as the loop ends, also for a cycle
+		// resumed with timeUp past 1. A period of 150 gives about 0.0066 per second.
+		factor = 1/(startTime+1f);
 		while(secondsLeft > 1)
 		{ 
 			

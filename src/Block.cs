@@ -503,7 +503,8 @@ public class Block : MonoBehaviour
 	}
 	public void destroyBlock()
 	{
-		
+		// Stops the fall so its oncomplete cannot destroy, and pool, the block a second time.
+		iTween.Stop(gameObject);
 		StartCoroutine(destroyBlockCorutine());
 	}
 	private IEnumerator destroyBlockCorutine()

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The requirements window's close button. drawChars shrinks the panel from its current height,
-/// so rezise puts back the height the panel was built with before the next draw.
+/// The requirements window's close button: rezise puts back the height the panel was built with.
 /// </summary>
 public class CloseReqs : MonoBehaviour {
 

@@ -113,6 +113,12 @@ public class MapScriptNew : MonoBehaviour {
 
 	int cont;
 	bool cortinaBusy;
+
+	// Disabling the object stops a pending pass, so the next changeMap may start one.
+	void OnDisable(){
+		cortinaBusy = false;
+	}
+
 	public void changeMap(){
 
 		// Only one pass at a time; calls made while a pass is pending are dropped, not queued.

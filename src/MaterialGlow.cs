@@ -33,7 +33,8 @@ public class MaterialGlow : MonoBehaviour {
 			matAux = new Material (originalMat);
 		}
 		GetComponent<Renderer> ().material = matAux;
-		originalColor = GetComponent<Renderer> ().material.GetColor ("_Color");
+		// Read from the original, as the copy keeps the glow of an earlier call.
+		originalColor = originalMat.GetColor ("_Color");
 
 		// Each channel gains 0.25, e.g. 0.5 becomes 0.75; alpha is set to 1.
 		GetComponent<Renderer> ().material.SetColor ("_Color", new Color (originalColor.r + extraGlow, originalColor.g + extraGlow, originalColor.b + extraGlow));

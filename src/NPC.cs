@@ -361,12 +361,11 @@ public class NPC : MonoBehaviour {
 	
 	/// <summary>
 	/// Moves ren and col to the next block on the path if spawnPoint is closer to it than to the
-	/// current block. When there is no next waypoint the distance stays 1, so a current block
-	/// farther than 1 would index past the path.
+	/// current block. When there is no next waypoint the distance stays infinite, so nothing moves.
 	/// </summary>
 	public void updateToNearestBlock(){
 		float distanceToActualBlock = Vector3.Distance(spawnPoint.position, GameControll.instance.towerControll.blockGrid[ren,col].GetComponent<Block>().blockMesh.position);
-		float distanceToNextBlock = 1;
+		float distanceToNextBlock = Mathf.Infinity;
 		if(walkPath != null){
 			if(walkPathIndex +1 < walkPath.Length){
 				distanceToNextBlock = Vector3.Distance(spawnPoint.position, walkPath[walkPathIndex+1].transform.parent.GetComponent<Block>().blockMesh.position);

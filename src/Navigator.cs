@@ -43,8 +43,8 @@ public class Navigator : MonoBehaviour {
 		
 		cols = GameControll.instance.towerControll.getCol();
 		rens = GameControll.instance.towerControll.getRen();
-		// Integer division: with 7 columns this gives 51, not 51.43.
-		degreesUnit = 360 / cols;
+		// With 7 columns this gives 51.43.
+		degreesUnit = 360f / cols;
 		
 		lastAngle = GameControll.instance.cameraControll.transform.eulerAngles.y;
 		
@@ -94,11 +94,16 @@ public class Navigator : MonoBehaviour {
 	
 	/// <summary>
 	/// Every 0.1 s, when two visible needles share a row and a side, the later one is nudged 0.3
-	/// sideways so they do not overlap. Runs for the object's lifetime.
+	/// sideways so they do not overlap; the others go back to 0. Runs for the object's lifetime.
 	/// </summary>
 	IEnumerator fixNeddleCrash(){
 		yield return new WaitForSeconds(0.1f);
 		
+		foreach(Transform neddle in neddleArray){
+			if(neddle != null){
+				neddle.GetComponent<Neddle>().extraX = 0;
+			}
+		}
 		
 		for(int i = 0 ; i < neddleArray.Length ; i++){
 			if(neddleArray[i] != null){
@@ -108,8 +113,6 @@ public class Navigator : MonoBehaviour {
 						
 						if((neddleArray[i].GetComponent<Neddle>().npcToFollow.ren == neddleArray[j].GetComponent<Neddle>().npcToFollow.ren) && (neddleArray[i].GetComponent<Neddle>().left == neddleArray[j].GetComponent<Neddle>().left)){
 							neddleArray[j].GetComponent<Neddle>().extraX = 0.3f;
-						}else{
-							neddleArray[j].GetComponent<Neddle>().extraX = 0;
 						}
 						
 						

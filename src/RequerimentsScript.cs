@@ -26,10 +26,11 @@ public class RequerimentsScript : MonoBehaviour {
 	public GameObject renglon23;
 
 	/// <summary>
-	/// Panel whose height is shrunk for small layouts. The change is relative to its current
-	/// height, so each draw that shrinks it subtracts again.
+	/// Panel whose height is shrunk for small layouts. Each draw starts from the height the panel
+	/// had at the first draw.
 	/// </summary>
 	public RectTransform father;
+	float alturaBase;
 
 	/// <summary>
 	/// Level whose requirements are read. It is passed unchanged to
@@ -84,6 +85,10 @@ public class RequerimentsScript : MonoBehaviour {
 			// while a fully owned list keeps it true.
 			siJuega = true;
 			Transform parentTransform = this.gameObject.transform.parent;
+			if (alturaBase == 0) {
+				alturaBase = father.sizeDelta.y;
+			}
+			father.sizeDelta = new Vector2(father.sizeDelta.x, alturaBase);
 
 			int myInt = Lvl;
 			// Replaces the previous level's map. The rows below read only from this new map.

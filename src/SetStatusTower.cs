@@ -192,11 +192,13 @@ public class SetStatusTower : MonoBehaviour {
 			starsCounter.gameObject.SetActive (true);
 			starsBG.gameObject.SetActive (true);
 			iconActionImg.gameObject.SetActive (false);
-			// Level 1 also gets the gem sprite in this state.
+			// Level 1 also gets the gem sprite in this state, and the gem where its tower has one.
 			if (level % 5 == 0 || level == 1) {
 				towerImg.sprite = torreGemaNormal;
-				gemaImg.enabled = true;
-				gemaImg.sprite = gema;
+				if (gemaImg != null) {
+					gemaImg.enabled = true;
+					gemaImg.sprite = gema;
+				}
 			} else {
 				towerImg.sprite = torreNormal;
 			}

@@ -64,9 +64,12 @@ public class TimerHarvest : MonoBehaviour {
     {
         timerFull.SetActive(true);
         // The loop ends when less than one second is left, so it is started with one extra second.
+        timeMinimized = 0;
         while (secondsLeft > 1)
         {
-            secondsLeft -= Time.deltaTime;
+            // Time spent minimized, when frames stop, counts too.
+            secondsLeft -= Time.deltaTime + (float)timeMinimized;
+            timeMinimized = 0;
             yield return null;
             TimeSpan thms = TimeSpan.FromSeconds(secondsLeft);
 
@@ -135,9 +138,10 @@ public class TimerHarvest : MonoBehaviour {
 	//Obteniendo el tiempo en el que regresa a la app
 	void OnApplicationFocus(bool isGameFocus)
     {
-        if (isGameFocus)
+        if (isGameFocus && timeInPause != DateTime.MinValue)
         {
             timeMinimized = (System.DateTime.Now - timeInPause).TotalSeconds;
+            timeInPause = DateTime.MinValue;
         }
     }	
 	

@@ -198,9 +198,12 @@ public class TorreGemaScript : MonoBehaviour {
 		icono.sprite = bascket;
 		// The loop stops once less than one second is left, so the remaining value is under one
 		// and casts to 0 below.
+		timeMinimized = 0;
 		while(secondsLeft > 1.0f)
 		{
-			secondsLeft -= Time.deltaTime;
+			// Time spent minimized, when frames stop, counts too.
+			secondsLeft -= Time.deltaTime + (float)timeMinimized;
+			timeMinimized = 0;
 
 			yield return null;
 			TimeSpan thms = TimeSpan.FromSeconds(secondsLeft); 
@@ -273,9 +276,10 @@ public class TorreGemaScript : MonoBehaviour {
 	
 	
 	void OnApplicationFocus(bool isGameFocus){
-		if (isGameFocus) {
-			// Seconds between the last pause and regaining focus.
+		if (isGameFocus && timeInPause != DateTime.MinValue) {
+			// Seconds between the last pause and regaining focus, counted once.
 			timeMinimized = (DateTime.Now-timeInPause).TotalSeconds;
+			timeInPause = DateTime.MinValue;
 		} 
 	}
 

@@ -161,10 +161,8 @@ public class TowerControll : MonoBehaviour {
 	}
 	
 	void CreateCilinder(){
-		// This is integer division, so the angle is whole degrees. With col = 30 each column is 12
-		// degrees apart. With col = 7 it is 51 degrees, which leaves a 3-degree gap where the last
-		// column meets the first.
-		float angle = (360/col);
+		// With col = 30 each column is 12 degrees apart; with col = 7, 51.43 degrees.
+		float angle = (360f/col);
 		bool empty = false;
 
 		// The crown sits one row above the loaded height. This is set before ren gains its extra
@@ -347,7 +345,7 @@ public class TowerControll : MonoBehaviour {
 							lastSelectedBlock.GetComponent<Block>().selectBlock();
 							selectedBlocks.Add(lastSelectedBlock);
 						}else if((lastSelectedBlock.GetComponent<Block>().color == thePickObject.GetComponent<Block>().color || 
-                                 GameControll.instance.actualChainCounter > 0) && !thePickObject.GetComponent<Block>().staticBlock &&
+                                 GameControll.instance.actualChainCounter > 0) && !thePickObject.GetComponent<Block>().staticBlock && thePickObject.GetComponent<Block>().alreadySelected &&
 						         !thePickObject.GetComponent<Block>().isDetached && (!isDiagonal(lastSelectedBlock,thePickObject)) && isAdjacent(lastSelectedBlock,thePickObject))
 						{
 								if(lastSelectedBlock.GetComponent<Block>().color != thePickObject.GetComponent<Block>().color){
@@ -1928,9 +1926,9 @@ public class TowerControll : MonoBehaviour {
 	/// <summary>
 	/// Counts steps to the right until a column has no open detachable block above row r. A static
 	/// block returns col, which is larger than any real distance, so that side loses the
-	/// comparison. With no static block and no safe column, this recursion does not end.
+	/// comparison. With no static block and no safe column, the whole turn counts as 0 steps.
 	/// </summary>
-	int findNearestSafeColR(int r,int c){
+	int findNearestSafeColR(int r,int c,int steps=0){
 		
 		if(blockGrid[r,c].GetComponent<Block>().staticBlock){
 			return col;
@@ -1940,10 +1938,14 @@ public class TowerControll : MonoBehaviour {
 			return 0;
 		}
 		
-		return findNearestSafeColR(r,rightBlock(c))+1;
+		if(steps==col){
+			return -col;
+		}
+		
+		return findNearestSafeColR(r,rightBlock(c),steps+1)+1;
 	}
 	
-	int findNearestSafeColL(int r,int c){
+	int findNearestSafeColL(int r,int c,int steps=0){
 		
 		if(blockGrid[r,c].GetComponent<Block>().staticBlock){
 			return col;
@@ -1953,7 +1955,11 @@ public class TowerControll : MonoBehaviour {
 			return 0;
 		}
 		
-		return findNearestSafeColL(r,leftBlock(c))+1;
+		if(steps==col){
+			return -col;
+		}
+		
+		return findNearestSafeColL(r,leftBlock(c),steps+1)+1;
 	}
 	
 	/// <summary>
@@ -2097,10 +2103,9 @@ public class TowerControll : MonoBehaviour {
 				GameControll.instance.cameraControll.resetCameraToWinPosition(0.1f);
 			}
 			
-			// The index covers NpcWinners only up to the length of one wave, which is
-			// NpcChars.Length, although that array is sized for every character.
-			for(int i=0;i<NpcChars.Length;i++){
-				if(NpcChars[i]!=null){
+			// NpcWinners is sized for every character, NpcChars for one wave.
+			for(int i=0;i<NpcWinners.Length;i++){
+				if(i<NpcChars.Length && NpcChars[i]!=null){
 					if(GameControll.instance.typeGameplay == GameControll.gamplayType.Capture){
 						// Remaining characters celebrate two steps after the winners, using the
 						// same index.
@@ -2139,8 +2144,8 @@ public class TowerControll : MonoBehaviour {
 				GameControll.instance.cameraControll.resetCameraToWinPosition(0.1f);
 			}
 		
-			for(int i=0;i<NpcChars.Length;i++){
-				if(NpcChars[i]!=null){
+			for(int i=0;i<NpcWinners.Length;i++){
+				if(i<NpcChars.Length && NpcChars[i]!=null){
 					if(GameControll.instance.typeGameplay == GameControll.gamplayType.Capture){
 						NpcChars[i].GetComponent<NPC>().looseSecuence();
 					}else{

@@ -16,8 +16,8 @@ public class TowerOclusionCulling : MonoBehaviour {
 		yield return new WaitForSeconds(0.1f);
 		cols = GameControll.instance.towerControll.getCol();
 		rens = GameControll.instance.towerControll.getRen ();
-		// 360 / cols is integer division, so 16 columns gives 22 degrees per column, not 22.5.
-		degreesUnit = 360 / cols;
+		// 16 columns give 22.5 degrees per column.
+		degreesUnit = 360f / cols;
 		lastAngle=GameControll.instance.cameraControll.transform.eulerAngles.y;
 	}
 

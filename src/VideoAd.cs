@@ -10,7 +10,8 @@ public class VideoAd : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (Advertisement.isSupported) {
-			if (Advertisement.IsReady("YOUR_UNITY_ADS_GAME_ID"))
+			// Ads become ready only once initialized.
+			if (!Advertisement.IsReady("YOUR_UNITY_ADS_GAME_ID"))
 			{
 				Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
 				Debug.Log("Advertisement initialized.");

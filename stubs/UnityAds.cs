@@ -1,6 +1,6 @@
-// Stand-in for Unity Ads (namespace UnityEngine.Advertisements): ads are always supported and ready,
-// and Show plays the ad at once as a viewer who watched it to the end, so the result callback gets
-// ShowResult.Finished. Every call is printed.
+// Stand-in for Unity Ads (namespace UnityEngine.Advertisements): ads are always supported and are
+// ready once initialized, and Show plays the ad at once as a viewer who watched it to the end, so the
+// result callback gets ShowResult.Finished. Every call is printed.
 namespace UnityEngine.Advertisements {
 
 	public enum ShowResult {
@@ -19,11 +19,14 @@ namespace UnityEngine.Advertisements {
 			get { return true; }
 		}
 
+		static bool initialized;
+
 		public static bool IsReady (string placementId) {
-			return true;
+			return initialized;
 		}
 
 		public static void Initialize (string gameId) {
+			initialized = true;
 			Debug.Log ("Unity Ads: initialized with game id " + gameId);
 		}
 
