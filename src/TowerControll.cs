@@ -1746,9 +1746,9 @@ public class TowerControll : MonoBehaviour {
 	int getRandNeighborColor(int r, int c){
 		int val = 0;
 		
-		// The float range cast to int gives 0 to 2, and 3 only on an exact upper-bound roll. The
-		// lower neighbour is therefore rarely picked.
-		val = (int)Random.Range(0f,3f);
+		// The float range cast to int gives 0 to 3, and 4, the left neighbour, only on an exact
+		// upper-bound roll.
+		val = (int)Random.Range(0f,4f);
 		
 		switch(val){
 		case 0:
