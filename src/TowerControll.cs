@@ -794,7 +794,7 @@ public class TowerControll : MonoBehaviour {
 	}
 	
 	public void spawnBlock(int nRen, int nCol){
-		float angle = (360/col);
+		float angle = (360f/col);
 		
 		// The float range is cast to int, so with 5 blocks left the index is mostly 0 to 3. The
 		// last block is chosen only when the roll lands exactly on the upper bound. The pool must
