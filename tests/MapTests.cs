@@ -127,6 +127,33 @@ namespace Tests {
 			Assert.Equal ("Gema", SpriteOf ("Torre1/Torre1Image/Torre1Gema"));
 		}
 
+		// Level 1's tower has no gem child: estado 6 draws it all the same.
+		[Fact]
+		public void OpenLevelOneTileWithoutAGemIsDrawn () {
+			GameObject tile = new GameObject ("Tile");
+			GameObject image = new GameObject ("TileImage");
+			image.AddComponent<Image> ().enabled = false;
+			image.transform.SetParent (tile.transform);
+			new GameObject ("TileIcon").AddComponent<Image> ().transform.SetParent (image.transform);
+			new GameObject ("StarsCounter").transform.SetParent (tile.transform);
+			new GameObject ("StarsEmpty").transform.SetParent (tile.transform);
+			SetStatusTower status = tile.AddComponent<SetStatusTower> ();
+			status.level = 1;
+			status.estado = 6;
+			status.setStatus ();
+			Assert.True (image.GetComponent<Image> ().enabled);
+			Assert.True (Active ("Tile/StarsCounter"));
+		}
+
+		// Frames stop while the app is minimized; the time away still counts.
+		[Fact]
+		public void TimeMinimizedShortensTheRaidCountdown () {
+			Run ("load Map", "wait 0.05", "pause true");
+			System.Threading.Thread.Sleep (2000);
+			Run ("pause false", "focus true", "wait 8.5");
+			Assert.Equal (3, Find<TorreGemaScript> ("Torre2").estado);
+		}
+
 		[Fact]
 		public void RaidedTileFallsToRuinIsRepairedWithCoinsHarvestsAndOpens () {
 			List<Game.Score> scores = ScoreBoardService.SavedScores.GetValueOrDefault ("TowerTroopers", new List<Game.Score> ());

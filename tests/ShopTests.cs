@@ -74,6 +74,8 @@ namespace Tests {
 		[Fact]
 		public void CloseHidesTheWindowAndTheNextDrawShrinksFromTheBuiltHeight () {
 			OpenWindow (2);
+			Run ("click Torre1 HarvestExperience");
+			Assert.Equal (750, ((RectTransform)Engine.Find ("Torre1ReqsPanel").transform).sizeDelta.y);
 			Run ("click Torre1ReqsClose cerrar");
 			Assert.False (Active ("Torre1Reqs"));
 			Assert.Equal (1000, ((RectTransform)Engine.Find ("Torre1ReqsPanel").transform).sizeDelta.y);
@@ -113,6 +115,13 @@ namespace Tests {
 			Assert.Equal (9, SQLiteQueriesClass.getCantChars ("soldier"));
 			Assert.Equal ("5/10", Find<Text> ("archerCount").text);
 			Assert.Equal (0, SQLiteQueriesClass.getCantChars ("spider"));
+			// The archer's cycle under way has 10 of its 15 s left, and its bar fills in step.
+			Run ("wait 5");
+			Assert.Equal (11f / 16, Find<Image> ("archerBar").fillAmount, 2);
+			Run ("wait 4");
+			Assert.Equal ("5/10", Find<Text> ("archerCount").text);
+			Run ("wait 1.1");
+			Assert.Equal ("6/10", Find<Text> ("archerCount").text);
 		}
 
 		[Fact]
@@ -125,6 +134,9 @@ namespace Tests {
 			Assert.Equal (10, SQLiteQueriesClass.getCantChars ("soldier"));
 			Assert.Equal ("10/10", Find<Text> ("soldierCount").text);
 			Assert.Equal (4, SQLiteQueriesClass.getCantChars ("goblin"));
+			// Archers, 8 when the focus went, would pass the cap: storage is filled.
+			Assert.Equal (10, SQLiteQueriesClass.getCantChars ("archer"));
+			Assert.Equal ("10/10", Find<Text> ("archerCount").text);
 		}
 
 		[Fact]
