@@ -147,6 +147,25 @@ namespace Tests {
 			Assert.False (Engine.Find ("WinPanel").activeSelf);
 		}
 
+		// With an open, detachable block over every column and no static block, an invader has no
+		// safe column to step to: it climbs its own.
+		[Fact]
+		public void InvaderWithNoSafeColumnClimbsWhereItIs () {
+			StartLevel ("Defend");
+			NPC invader = Troops () [0];
+			int col = invader.col;
+			for (int c = 0; c < tower.getCol (); c++) {
+				At (invader.ren, c).staticBlock = false;
+				Block above = At (invader.ren + 1, c);
+				above.staticBlock = false;
+				above.open = true;
+				above.isDetachable = true;
+			}
+			tower.recalculateNPCPaths ();
+			Assert.Equal (col, invader.col);
+			Assert.Equal ("Scale", At (invader.ren, col).walkPoint.tag);
+		}
+
 		// A chain of three closed blocks of one colour starting two or more rows above the invader,
 		// in its column.
 		static List<Block> ChainAbove (NPC invader) {

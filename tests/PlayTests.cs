@@ -154,6 +154,22 @@ namespace Tests {
 			Assert.True (Vector3.Dot (needle.portrait.forward, toCamera) > 0.999f);
 		}
 
+		// Needles 0 and 2 share a row and a side, needle 1 is on the other side: needle 2 is nudged.
+		[Fact]
+		public void ANeedleIsNudgedWhenAnyEarlierNeedleSharesItsRowAndSide () {
+			Run ("click GameControll loadLevelAsync 4 Conquer", "wait 6", "click LoadingGameControll runGame", "wait 1.5",
+				"set CameraRig CameraControll.rotationSpeed 90", "wait 1.2", "set CameraRig CameraControll.rotationSpeed 0");
+			Neddle[] needles = gc.cameraControll.navControll.neddleArray.Select (t => t.GetComponent<Neddle> ()).ToArray ();
+			foreach (Neddle n in needles)
+				n.npcToFollow.actualBlock.hideBlock ();
+			needles [2].npcToFollow.ren = needles [0].npcToFollow.ren;
+			Run ("wait 0.25");
+			Assert.True (needles.All (n => n.neddleIsOn));
+			Assert.True (needles [0].left == needles [2].left && needles [1].left != needles [2].left);
+			Assert.Equal (0, needles [1].extraX);
+			Assert.Equal (0.3f, needles [2].extraX);
+		}
+
 		// J22
 		[Fact]
 		public void SoundsPlayTheClipOfTheValueClampedToTheLast () {
