@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows a map tower for its estado: 1 locked, 2 unplayed, 3 unlocked, 4 destroyed, and 5 and 6
-/// further looks. Every fifth level uses gem sprites.
+/// Shows a map tower for its estado, as TorreGemaScript numbers them: 1 locked, 2 raided, 3
+/// destroyed (repaired with the hammer), 4 charging, and 5 and 6 open. Every fifth level uses gem
+/// sprites.
 /// </summary>
 public class SetStatusTower : MonoBehaviour {
 
@@ -141,7 +142,7 @@ public class SetStatusTower : MonoBehaviour {
 			}
 			Sprite martillo = Resources.Load ("martillo", typeof(Sprite)) as Sprite;
 			iconActionImg.sprite = martillo;
-			// Overrides the sprite chosen above, so unlocked towers show torreDestruida.
+			// Overrides the sprite chosen above, so destroyed towers show torreDestruida.
 			towerImg.sprite = torreDestruida;
 
 		}
