@@ -63,8 +63,8 @@ public class TimerHarvest : MonoBehaviour {
     IEnumerator Countdown(float secondsLeft)
     {
         timerFull.SetActive(true);
-        // The loop ends when less than one second is left, so it is started with one extra second.
         timeMinimized = 0;
+        // The loop ends when less than one second is left, so it is started with one extra second.
         while (secondsLeft > 1)
         {
             // Time spent minimized, when frames stop, counts too.

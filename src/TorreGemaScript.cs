@@ -196,9 +196,9 @@ public class TorreGemaScript : MonoBehaviour {
 		timerFull.SetActive (true);
 		Sprite bascket = Resources.Load("money_icon", typeof(Sprite)) as Sprite;
 		icono.sprite = bascket;
+		timeMinimized = 0;
 		// The loop stops once less than one second is left, so the remaining value is under one
 		// and casts to 0 below.
-		timeMinimized = 0;
 		while(secondsLeft > 1.0f)
 		{
 			// Time spent minimized, when frames stop, counts too.
