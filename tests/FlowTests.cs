@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests {
 	/// <summary>
-	/// The way from the map's level menu through the loading screen into a level (J16, J17).
+	/// The way from the map's level menu through the loading screen into a level.
 	/// </summary>
 	public class FlowTests : HostTest {
 

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests {
 	/// <summary>
-	/// A level played on the tower from the host: Conquer (J18) and Defend (J19).
+	/// A level played on the tower from the host: Conquer and Defend.
 	/// </summary>
 	public class LevelTests : HostTest {
 

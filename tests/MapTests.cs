@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests {
 	/// <summary>
-	/// The world map: its pages, sections, scale and start position, and the tower tiles (J3-J8).
+	/// The world map: its pages, sections, scale and start position, and the tower tiles.
 	/// </summary>
 	public class MapTests : HostTest {
 

@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tests {
 	/// <summary>
-	/// Level 1 in play: power-ups (J20), hidden columns and needles (J21), sounds (J22), glow and
-	/// blink (J23), the background scroll and the particle start fix (J24).
+	/// Level 1 in play: power-ups, hidden columns and needles, sounds, glow and blink, the
+	/// background scroll and the particle start fix.
 	/// </summary>
 	public class PlayTests : HostTest {
 
@@ -43,7 +43,6 @@ namespace Tests {
 			return b.blockMesh.GetComponent<Renderer> ().material.GetColor ("_Color");
 		}
 
-		// J20
 		[Fact]
 		public void OneTileOpensTheTouchedBlockOnlyWhenArmedThenDropsIt () {
 			Play ("Conquer");
@@ -103,7 +102,6 @@ namespace Tests {
 			Assert.True (At (p [0], p [1]).open && At (p [0], p [1] + 1).open && At (p [0], p [1] + 2).open);
 		}
 
-		// J21
 		// Every hidden column is behind the tower, every column more than 30 degrees behind is
 		// hidden, and a column hides or shows whole.
 		void CheckHiddenColumns (List<int> hidden) {
@@ -170,7 +168,6 @@ namespace Tests {
 			Assert.Equal (0.3f, needles [2].extraX);
 		}
 
-		// J22
 		[Fact]
 		public void SoundsPlayTheClipOfTheValueClampedToTheLast () {
 			Run ("click GameControll playStarSound 2");
@@ -206,7 +203,6 @@ namespace Tests {
 			Assert.Equal (new string[]{ "scale1", "scale2", "scale3", "scale4", "scale5", "scale6", "scale7", "scale8", "scale7", "scale6" }, clips);
 		}
 
-		// J23
 		[Fact]
 		public void SelectedBlockGlowsUntilReleased () {
 			Play ("Conquer");
@@ -261,7 +257,6 @@ namespace Tests {
 			Assert.Equal (original, tower.materials [0].GetColor ("_Color"));
 		}
 
-		// J24
 		[Fact]
 		public void BackgroundTextureScrollsWithTime () {
 			Run ("wait 1.1", "load Game", "wait 1");

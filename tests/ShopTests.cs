@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests {
 	/// <summary>
 	/// The map's requirements window, troop bars, purchases, store, panels, video reward and
-	/// version record (J9-J15), on the seed data of src/Database.sql: soldier 5 of 10, archer 3,
+	/// version record, on the seed data of src/Database.sql: soldier 5 of 10, archer 3,
 	/// fauno 1, goblin 4 of 4 (full), spider 0 (locked, cost 50), knight 0.
 	/// </summary>
 	public class ShopTests : HostTest {
