@@ -7,8 +7,6 @@ public class App42RankingTower {
 	
 	string gameName ="TowerTroopers";
 	string userName= string.Empty;
-	string pass = "test";
-	string email = "user@test.com";
 	
 	public double score;
 	

@@ -23,7 +23,6 @@ public class BarScript : MonoBehaviour
 		private int				contador;
 		private float           startTime;
 		private bool            wasPaused = false;
-		private bool            isPaused;
 		private float           secondsPaused;
 		private float           healtInPause;
 		private bool			cortinaTrabajando = true;

@@ -191,7 +191,6 @@ public class Block : MonoBehaviour
 	/// </summary>
 	public void changeMaterial()
 	{
-		int total=GameControll.instance.towerControll.materials.Length;
 		int matNum=color;
 		while(matNum==color)
 		{
@@ -201,7 +200,6 @@ public class Block : MonoBehaviour
 	}
 	public void swapMaterial()
 	{
-		int total=GameControll.instance.towerControll.materials.Length;	
 		int matNum=color;
 		while(matNum==color)
 		{

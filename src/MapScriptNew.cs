@@ -64,7 +64,6 @@ public class MapScriptNew : MonoBehaviour {
 	}
 
 	Sprite mapSection;
-	RectTransform loaded1, loaded2;
 
 	public List<RectTransform> maps = new List<RectTransform>();
 
@@ -111,7 +110,6 @@ public class MapScriptNew : MonoBehaviour {
 		cortinaBusy = false;
 	}
 
-	int cont;
 	bool cortinaBusy;
 
 	// Disabling the object stops a pending pass, so the next changeMap may start one.

@@ -84,7 +84,6 @@ public class RequerimentsScript : MonoBehaviour {
 			// Starts optimistic so that one missing character anywhere is enough to block play,
 			// while a fully owned list keeps it true.
 			siJuega = true;
-			Transform parentTransform = this.gameObject.transform.parent;
 			if (alturaBase == 0) {
 				alturaBase = father.sizeDelta.y;
 			}

@@ -10,7 +10,6 @@ public class StarsCounterScript : MonoBehaviour {
     public int numberStars;
     GameObject starsCounter;
     GameObject father;
-    int lev;
 
     // Use this for initialization
     void Start() {

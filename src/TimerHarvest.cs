@@ -39,7 +39,6 @@ public class TimerHarvest : MonoBehaviour {
     private App42RankingTower newRanking = new App42RankingTower();
     public Image crown;
 
-    private float sleepUntil;
     private int band;
     public Transform mapa;
 

@@ -62,13 +62,6 @@ public class TowerControll : MonoBehaviour {
     private int noPlayCounterLimit = 2;
    
     public List<Transform> initialBlockList;
-
-    private static Dictionary<string,int> dr;
-    private static Dictionary<string,int> ds;
-    private static Dictionary<string,int> dt;
-    private static Dictionary<string,int> du;
-    private static Dictionary<string,int> dv;
-    private static Dictionary<string,int> dw;
 	
 	// Use this for initialization
 	void Start () {
@@ -161,8 +154,6 @@ public class TowerControll : MonoBehaviour {
 	}
 	
 	void CreateCilinder(){
-		// With col = 30 each column is 12 degrees apart; with col = 7, 51.43 degrees.
-		float angle = (360f/col);
 		bool empty = false;
 
 		// The crown sits one row above the loaded height. This is set before ren gains its extra
