@@ -148,7 +148,7 @@ public class Block : MonoBehaviour
 		resetScale();
 		if(ornament)
 		{
-			ornamentNum=(int)Random.Range(0f,(float)ornaments.Length);
+			ornamentNum=(int)Random.Range(0f,ornaments.Length);
 			ornamentInstance=Instantiate(ornaments[ornamentNum],transform.position,transform.rotation) as Transform;	
 			ornamentInstance.parent=transform;
 			ornamentSize=ornamentInstance.GetComponent<OrnamentSize>().sy;
@@ -301,7 +301,7 @@ public class Block : MonoBehaviour
 		Hashtable tweenHash =new Hashtable();
 		tweenHash.Add("position", new Vector3(transform.position.x,0,transform.position.z));
 		tweenHash.Add("easetype", iTween.EaseType.linear);
-		tweenHash.Add("time", (float)blockHeight*ren*(1/weight));
+		tweenHash.Add("time", blockHeight*ren*(1/weight));
 		tweenHash.Add("oncomplete", "destroyBlock");
 		iTween.MoveTo(gameObject,tweenHash);
 		// A block that is already falling is not reported again, so its column is never detached
@@ -331,7 +331,7 @@ public class Block : MonoBehaviour
 			Hashtable tweenHash =new Hashtable();
 			tweenHash.Add("position", new Vector3(transform.position.x,transform.position.y-blockHeight,transform.position.z));
 			tweenHash.Add("easetype", iTween.EaseType.linear);
-			tweenHash.Add("time", (float)blockHeight*(1/weight));
+			tweenHash.Add("time", blockHeight*(1/weight));
 			iTween.MoveTo(gameObject,tweenHash);
 			// The wait is 20% longer than the tween so each step finishes before ren is
 			// decremented and the position is snapped.

@@ -1637,7 +1637,7 @@ public class DataBase : MonoBehaviour {
         // are int. The caller must unbox with that same type. For example, (int) on "upSpeed" or
         // (float) on "ren" throws InvalidCastException, and unboxing a null from a missing key
         // throws as well.
-        return (object)this.levelsConquerData[level - 1][dataKey];
+        return this.levelsConquerData[level - 1][dataKey];
 
     }
 
@@ -1659,7 +1659,7 @@ public class DataBase : MonoBehaviour {
         // The speed keys are boxed floats and the counts are boxed ints, so unboxing with the
         // other type throws. In this table "npcBaseSpeed" runs from .08f to .17f. In the conquer
         // table it stays at .5f on every level, so the two tables must not be swapped.
-        return (object)this.levelsDefendData[level - 1][dataKey];
+        return this.levelsDefendData[level - 1][dataKey];
 
     }
 

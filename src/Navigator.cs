@@ -56,7 +56,7 @@ public class Navigator : MonoBehaviour {
 	public void createNeddles(Transform[] targetsToFollow){
 		neddleArray = new Transform[targetsToFollow.Length];
 		for(int i = 0 ; i < targetsToFollow.Length ; i++){
-			neddleArray[i] = Instantiate(neddlePrefab, new Vector3(leftColumn.position.x, leftColumn.position.y, leftColumn.position.z), transform.rotation) as Transform;
+			neddleArray[i] = Instantiate(neddlePrefab, leftColumn.position, transform.rotation) as Transform;
 
 			neddleArray[i].GetComponent<Neddle>().npcToFollow = targetsToFollow[i].GetComponent<NPC>();
 			neddleArray[i].GetComponent<Neddle>().targetToFollow = targetsToFollow[i].GetComponent<NPC>().spawnPoint;

@@ -89,9 +89,8 @@ public class RequerimentsScript : MonoBehaviour {
 			}
 			father.sizeDelta = new Vector2(father.sizeDelta.x, alturaBase);
 
-			int myInt = Lvl;
 			// Replaces the previous level's map. The rows below read only from this new map.
-			dicChars = SQLiteQueriesClass.getRequeriments(myInt);
+			dicChars = SQLiteQueriesClass.getRequeriments(Lvl);
 
 			// Key order here sets which character goes into which slot. keys[i] fills the i-th
 			// slot in the layout. The order is whatever the dictionary enumerates.
