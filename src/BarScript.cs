@@ -26,8 +26,8 @@ public class BarScript : MonoBehaviour
 		private float           secondsPaused;
 		private float           healtInPause;
 		private bool			cortinaTrabajando = true;
-	private float			secondsL;
-	private float 			secondsLbP;
+	private float			secondsAway;
+	private float 			secondsLeftInCycle;
 	public GameObject reqs;
 	public GameObject closeReqBtn;
 	public GameObject runButton;
@@ -41,7 +41,7 @@ public class BarScript : MonoBehaviour
 								// 150.
 								startTime = (horas * 3600) + (minutos * 60) + segundos;
 						} else {
-								startTime = secondsL;
+								startTime = secondsAway;
 						}
 						contador = SQLiteQueriesClass.getCantChars (nameChar.name);
 						maxStorage = SQLiteQueriesClass.getMaxStorage (nameChar.name);
@@ -66,11 +66,11 @@ public class BarScript : MonoBehaviour
 		}
 
 	    // This will be called on many occasions- Using as a response to pausing a game.
-	private void OnApplicationFocus (bool pauseStatus)
+	private void OnApplicationFocus (bool hasFocus)
 		{
 				// Was paused
-				if (pauseStatus) {
-						secondsL = Time.time - secondsPaused;					
+				if (hasFocus) {
+						secondsAway = Time.time - secondsPaused;					
 				// This flag is only set false on focus loss, so time away is credited once per
 				// absence.
 				if(!cortinaTrabajando){
@@ -82,17 +82,17 @@ public class BarScript : MonoBehaviour
 								// Whole periods elapsed become troops: 400 s away at 150 s each
 								// adds 2, and the next comes 50 s later. If that would reach
 								// maxStorage, storage is filled and no countdown restarts.
-								if (contador+(int)(secondsL/startTime) < maxStorage) {
-								contador = contador + (int)(secondsL/startTime);
+								if (contador+(int)(secondsAway/startTime) < maxStorage) {
+								contador = contador + (int)(secondsAway/startTime);
 								SQLiteQueriesClass.setChar(nameChar.name, contador);
 								cantChar.text = string.Empty + contador + "/" + maxStorage;
 								// Seconds left of the cycle under way.
-								secondsLbP = startTime - secondsL % startTime ;
+								secondsLeftInCycle = startTime - secondsAway % startTime ;
 						
-								timeUp= timeUp+(startTime - secondsLbP);						
+								timeUp= timeUp+(startTime - secondsLeftInCycle);						
 					Healt.fillAmount = factor * timeUp;
 								cortinaTrabajando = true;
-					StartCoroutine (Countdown(secondsLbP+1));
+					StartCoroutine (Countdown(secondsLeftInCycle+1));
 				}else{
 					SQLiteQueriesClass.setChar(nameChar.name, maxStorage);
 					cantChar.text = string.Empty + maxStorage + "/" + maxStorage;

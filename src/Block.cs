@@ -211,9 +211,9 @@ public class Block : MonoBehaviour
 	{
 		// The current colour is read before setMaterial replaces it, so the tween can fade from
 		// the old colour to the new one.
-		Color originalColor=blockMesh.GetComponent<Renderer>().material.GetColor("_Color");
+		Color oldColor=blockMesh.GetComponent<Renderer>().material.GetColor("_Color");
 		setMaterial(matDestiny);
-		iTween.ColorFrom(blockMesh.gameObject,originalColor,timeForSwap);
+		iTween.ColorFrom(blockMesh.gameObject,oldColor,timeForSwap);
 	}
 	/// <summary>
 	/// Toggles the open state by widening or restoring x and z only; y is kept so row height never

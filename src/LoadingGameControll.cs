@@ -17,8 +17,8 @@ public class LoadingGameControll : MonoBehaviour {
     public Text loaderText;
     public AudioClip soundAppear;
     private bool tutorial;
-    Sprite a;
-    Sprite b;
+    Sprite spriteA;
+    Sprite spriteB;
 
 
     // Use this for initialization
@@ -75,19 +75,19 @@ public class LoadingGameControll : MonoBehaviour {
 
             if (GameControll.instance.level < 10 || GameControll.instance.level == 11 || GameControll.instance.level == 21 || GameControll.instance.level == 31 || GameControll.instance.level == 41)
             {
-                a = (Sprite)Resources.Load("LoadingGame/Tutorials/tc" + GameControll.instance.level + "a", typeof(Sprite));
-                b = (Sprite)Resources.Load("LoadingGame/Tutorials/tc" + GameControll.instance.level + "b", typeof(Sprite));
+                spriteA = (Sprite)Resources.Load("LoadingGame/Tutorials/tc" + GameControll.instance.level + "a", typeof(Sprite));
+                spriteB = (Sprite)Resources.Load("LoadingGame/Tutorials/tc" + GameControll.instance.level + "b", typeof(Sprite));
 
                 // Either sprite on its own enables the reveal. A missing sprite leaves its image
                 // unchanged.
-                if (a != null)
+                if (spriteA != null)
                 {
-                    imageA.GetComponent<Image>().sprite = a;
+                    imageA.GetComponent<Image>().sprite = spriteA;
                     tutorial = true;
                 }
-                if (b != null)
+                if (spriteB != null)
                 {
-                    imageB.GetComponent<Image>().sprite = b;
+                    imageB.GetComponent<Image>().sprite = spriteB;
                     tutorial = true;
                 }
                 // Both text fields read the "a" key, so the shadow repeats the main text.
@@ -106,16 +106,16 @@ public class LoadingGameControll : MonoBehaviour {
             || GameControll.instance.level == 45)
         {
 
-            a = (Sprite)Resources.Load("LoadingGame/Tutorials/td" + GameControll.instance.level + "a", typeof(Sprite));
-            b = (Sprite)Resources.Load("LoadingGame/Tutorials/td" + GameControll.instance.level + "b", typeof(Sprite));
-            if (a != null)
+            spriteA = (Sprite)Resources.Load("LoadingGame/Tutorials/td" + GameControll.instance.level + "a", typeof(Sprite));
+            spriteB = (Sprite)Resources.Load("LoadingGame/Tutorials/td" + GameControll.instance.level + "b", typeof(Sprite));
+            if (spriteA != null)
             {
-                imageA.GetComponent<Image>().sprite = a;
+                imageA.GetComponent<Image>().sprite = spriteA;
                 tutorial = true;
             }
-            if (b != null)
+            if (spriteB != null)
             {
-                imageB.GetComponent<Image>().sprite = b;
+                imageB.GetComponent<Image>().sprite = spriteB;
                 tutorial = true;
             }
             tutorialText.GetComponent<Text>().text = GameControll.instance.dataBase.getTextForTutorial("td" + GameControll.instance.level + "a");

@@ -163,60 +163,60 @@ public class RequerimentsScript : MonoBehaviour {
 						// units shorter.
 						father.sizeDelta = new Vector2(father.sizeDelta.x, father.sizeDelta.y - 150);
 
-				Transform tocado_renglon12 = renglon11.transform.GetChild (1);
-				Transform tocado_renglon12_skin = tocado_renglon12.GetChild (3);
-				Transform tocado_renglon12_cant = tocado_renglon12.GetChild (2);
-				Transform tocado_renglon12_comprar = tocado_renglon12.GetChild (4);
+				Transform tocado_renglon11_es_2 = renglon11.transform.GetChild (1);
+				Transform tocado_renglon11_comprar_es_2 = tocado_renglon11_es_2.GetChild (3);
+				Transform tocado_renglon11_cant_es_2 = tocado_renglon11_es_2.GetChild (2);
+				Transform tocado_renglon11_jugar_es_2 = tocado_renglon11_es_2.GetChild (4);
 
 				renglon11.gameObject.SetActive(true);
 
-				int cant12 = dicChars [keys [0]];
-				int cantAcual12 = SQLiteQueriesClass.getCantChars (keys [0]);
-				tocado_renglon12_cant.GetComponent<Text> ().text = "" + cant12;
-				tocado_renglon11_skin = tocado_renglon12.GetChild (0);
+				int cant11_es_2 = dicChars [keys [0]];
+				int cantAcual11_es_2 = SQLiteQueriesClass.getCantChars (keys [0]);
+				tocado_renglon11_cant_es_2.GetComponent<Text> ().text = "" + cant11_es_2;
+				tocado_renglon11_skin = tocado_renglon11_es_2.GetChild (0);
 				newSprite11 = Resources.Load(keys[0], typeof(Sprite)) as Sprite;
 				tocado_renglon11_skin.GetComponent<Image>().sprite = newSprite11;
-                if (cant12 <= cantAcual12) {
-							tocado_renglon12_skin.gameObject.SetActive (false);
-							tocado_renglon12_comprar.gameObject.SetActive (true);
+                if (cant11_es_2 <= cantAcual11_es_2) {
+							tocado_renglon11_comprar_es_2.gameObject.SetActive (false);
+							tocado_renglon11_jugar_es_2.gameObject.SetActive (true);
 							if (siJuega) {
 									siJuega = true;
 							}
 						} else {
-							tocado_renglon12_skin.gameObject.SetActive (true);
-							tocado_renglon12_skin.GetComponent<BuyCharMiniStore> ().updateStatus ();
-							tocado_renglon12_skin.GetComponent<BuyCharMiniStore> ().cant = cant12;
-							tocado_renglon12_skin.GetComponent<BuyCharMiniStore> ().charName = keys [0];
-							tocado_renglon12_comprar.gameObject.SetActive (false);
+							tocado_renglon11_comprar_es_2.gameObject.SetActive (true);
+							tocado_renglon11_comprar_es_2.GetComponent<BuyCharMiniStore> ().updateStatus ();
+							tocado_renglon11_comprar_es_2.GetComponent<BuyCharMiniStore> ().cant = cant11_es_2;
+							tocado_renglon11_comprar_es_2.GetComponent<BuyCharMiniStore> ().charName = keys [0];
+							tocado_renglon11_jugar_es_2.gameObject.SetActive (false);
 							siJuega = false;
 						}
 
-						Transform tocado_renglon13 = renglon12.transform.GetChild (1);
-						Transform tocado_renglon13_skin = tocado_renglon13.GetChild (0);
-						Transform tocado_renglon13_cant = tocado_renglon13.GetChild (2);
-						Transform tocado_renglon13_comprar = tocado_renglon13.GetChild (3);
-						Transform tocado_renglon13_jugar = tocado_renglon13.GetChild (4);
+						Transform tocado_renglon12_es_2 = renglon12.transform.GetChild (1);
+						Transform tocado_renglon12_skin_es_2 = tocado_renglon12_es_2.GetChild (0);
+						Transform tocado_renglon12_cant_es_2 = tocado_renglon12_es_2.GetChild (2);
+						Transform tocado_renglon12_comprar_es_2 = tocado_renglon12_es_2.GetChild (3);
+						Transform tocado_renglon12_jugar_es_2 = tocado_renglon12_es_2.GetChild (4);
 
 						// The second character of this layout goes in renglon12.
 						renglon12.gameObject.SetActive(true);
 
-						int cant13 = dicChars [keys [1]];
-						int cantAcual13 = SQLiteQueriesClass.getCantChars (keys [1]);
-						tocado_renglon13_cant.GetComponent<Text> ().text = "" + cant13;
+						int cant12_es_2 = dicChars [keys [1]];
+						int cantAcual12_es_2 = SQLiteQueriesClass.getCantChars (keys [1]);
+						tocado_renglon12_cant_es_2.GetComponent<Text> ().text = "" + cant12_es_2;
 						newSprite11 = Resources.Load(keys[1], typeof(Sprite)) as Sprite;
-						tocado_renglon13_skin.GetComponent<Image>().sprite = newSprite11;
-                if (cant13 <= cantAcual13) {
-							tocado_renglon13_comprar.gameObject.SetActive (false);
-							tocado_renglon13_jugar.gameObject.SetActive (true);
+						tocado_renglon12_skin_es_2.GetComponent<Image>().sprite = newSprite11;
+                if (cant12_es_2 <= cantAcual12_es_2) {
+							tocado_renglon12_comprar_es_2.gameObject.SetActive (false);
+							tocado_renglon12_jugar_es_2.gameObject.SetActive (true);
 							if (siJuega) {
 									siJuega = true;
 							}
 						} else {
-							tocado_renglon13_comprar.gameObject.SetActive (true);
-							tocado_renglon13_comprar.GetComponent<BuyCharMiniStore> ().updateStatus ();
-							tocado_renglon13_comprar.GetComponent<BuyCharMiniStore> ().cant = cant13;
-							tocado_renglon13_comprar.GetComponent<BuyCharMiniStore> ().charName = keys [1];
-							tocado_renglon13_jugar.gameObject.SetActive (false);
+							tocado_renglon12_comprar_es_2.gameObject.SetActive (true);
+							tocado_renglon12_comprar_es_2.GetComponent<BuyCharMiniStore> ().updateStatus ();
+							tocado_renglon12_comprar_es_2.GetComponent<BuyCharMiniStore> ().cant = cant12_es_2;
+							tocado_renglon12_comprar_es_2.GetComponent<BuyCharMiniStore> ().charName = keys [1];
+							tocado_renglon12_jugar_es_2.gameObject.SetActive (false);
 							siJuega = false;
 						}
 

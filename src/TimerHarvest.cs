@@ -100,8 +100,8 @@ public class TimerHarvest : MonoBehaviour {
                 countTime = false;
                 recolectar = true;
                 timerFull.SetActive(false);
-                Sprite hammer = Resources.Load("money_icon", typeof(Sprite)) as Sprite;
-                icono.sprite = hammer;
+                Sprite moneyIcon = Resources.Load("money_icon", typeof(Sprite)) as Sprite;
+                icono.sprite = moneyIcon;
                 icono.gameObject.SetActive(false);
                 // band is set to 1 here and to 0 on harvest.
                 band = 1;
@@ -173,8 +173,8 @@ public class TimerHarvest : MonoBehaviour {
             icono.gameObject.SetActive(false);
 			int counterCoins = Convert.ToInt32(coinText.text) - costoReparacion;
 			coinText.text = ""+counterCoins;
-			Sprite hammer = Resources.Load("Watch_Tower", typeof(Sprite)) as Sprite;
-			torreImage.sprite = hammer;
+			Sprite torre = Resources.Load("Watch_Tower", typeof(Sprite)) as Sprite;
+			torreImage.sprite = torre;
 			// The length is recalculated here in case the hours, minutes or seconds were changed
 			// since Start.
 			startTime = horas * 3600 + minutos * 60 + segundos;

@@ -194,8 +194,8 @@ public class TorreGemaScript : MonoBehaviour {
 	IEnumerator Countdown(float secondsLeft)
 	{
 		timerFull.SetActive (true);
-		Sprite bascket = Resources.Load("money_icon", typeof(Sprite)) as Sprite;
-		icono.sprite = bascket;
+		Sprite moneyIcon = Resources.Load("money_icon", typeof(Sprite)) as Sprite;
+		icono.sprite = moneyIcon;
 		timeMinimized = 0;
 		// The loop stops once less than one second is left, so the remaining value is under one
 		// and casts to 0 below.
@@ -309,8 +309,8 @@ public class TorreGemaScript : MonoBehaviour {
 			// same tap.
 			estado = 4;
 			icono.gameObject.SetActive(false);
-			int temp = Convert.ToInt32(coinText.text)-costoReparacion;
-			coinText.text = string.Empty+temp;
+			int counterCoins = Convert.ToInt32(coinText.text)-costoReparacion;
+			coinText.text = string.Empty+counterCoins;
 			Sprite torre = Resources.Load("Watch_Tower", typeof(Sprite)) as Sprite;
 			torreImage.sprite = torre;
 			startTime = horas*3600+minutos*60+segundos;

@@ -1992,21 +1992,21 @@ public class TowerControll : MonoBehaviour {
 		
 	}
 	
-	public void aNpcReachTop(GameObject deadNpc){
+	public void aNpcReachTop(GameObject winnerNpc){
 		
 		if(GameControll.instance.typeGameplay == GameControll.gamplayType.Capture){
 			// Winners move to NpcWinners so the end sequences can still animate them after their
 			// slot in NpcChars is cleared.
-			NpcWinners[actualWinner] = NpcChars[deadNpc.GetComponent<NPC>().npcID]; 
+			NpcWinners[actualWinner] = NpcChars[winnerNpc.GetComponent<NPC>().npcID]; 
 			actualWinner++;
-			NpcChars[deadNpc.GetComponent<NPC>().npcID] = null;
+			NpcChars[winnerNpc.GetComponent<NPC>().npcID] = null;
 			// The others are re-routed after a second, since a character leaving can free a target
 			// gap.
 			StartCoroutine(otherPathsCoroutine());
 		}else{
-			NpcWinners[actualWinner] = NpcChars[deadNpc.GetComponent<NPC>().npcID]; 
+			NpcWinners[actualWinner] = NpcChars[winnerNpc.GetComponent<NPC>().npcID]; 
 			actualWinner++;
-			NpcChars[deadNpc.GetComponent<NPC>().npcID] = null;
+			NpcChars[winnerNpc.GetComponent<NPC>().npcID] = null;
 			
 			if(!waveRemanent() && GameControll.instance.leftChars > 0){
 				StartCoroutine(newWave());
