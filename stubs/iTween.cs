@@ -34,7 +34,7 @@ public class iTween : MonoBehaviour {
 	EaseType easeType = EaseType.linear;
 	LoopType loopType = LoopType.none;
 	string onComplete;
-	bool started;
+	bool begun;
 	bool stopped;
 
 	public static void ScaleTo (GameObject target, Hashtable args) {
@@ -100,7 +100,7 @@ public class iTween : MonoBehaviour {
 
 	// The start values are read when the delay is over, as the object stands then.
 	void Begin () {
-		started = true;
+		begun = true;
 		switch (kind) {
 		case Kind.Scale:
 		case Kind.Punch:
@@ -129,7 +129,7 @@ public class iTween : MonoBehaviour {
 			delay -= Time.deltaTime;
 			return;
 		}
-		if (!started) {
+		if (!begun) {
 			Begin ();
 		}
 		elapsed += Time.deltaTime;
