@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// This class has no members, and none of the shown files refers to it.
+/// This class has no members, and nothing refers to it.
 /// </summary>
 class Program{
 

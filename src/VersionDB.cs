@@ -4,7 +4,6 @@ using UnityEngine.UI;
 public class VersionDB : MonoBehaviour {
 	
 	public UnityEngine.UI.Text version;
-	public VersionDB(){}
 
 	void Start () {
 		// Records the version label text every time this object starts.
