@@ -628,7 +628,7 @@ public class NPC : MonoBehaviour {
 		npcModel.GetComponent<SWS.splineMove>().Stop();
 	}
 	
-	////public void disable path and keep character on top
+	////public void stop movement and keep the path
 	public void pauseMovement(){
 		npcModel.GetComponent<SWS.splineMove>().Stop();
 	}
